@@ -1,0 +1,54 @@
+internal class Module1
+{
+  /// <summary>
+  /// Raw storage for the native manager. It may return null, which the ImageMngr constructor checks
+  /// before running construction.
+  /// </summary>
+  [System.Runtime.InteropServices.DllImport("MSVCR120.dll", EntryPoint = "malloc", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+  [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
+  [System.Security.SuppressUnmanagedCodeSecurity]
+  public static extern unsafe void* AllocateMemory(
+    uint in0);
+
+  [System.Runtime.InteropServices.DllImport("main.dll", EntryPoint = "free", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+  [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
+  [System.Security.SuppressUnmanagedCodeSecurity]
+  public static extern unsafe void FreeMemory(
+    void* in0);
+
+  /// <summary>
+  /// ThisCall passes in0 as the native object pointer, so it must be a block already run through
+  /// ImageMngrConstruct and not yet destroyed.
+  /// </summary>
+  [System.Runtime.InteropServices.DllImport("ImgProviderKern.dll", EntryPoint = "_Bt_CImageMngr_DoImageModification4Directory_gt_", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+  [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
+  [System.Security.SuppressUnmanagedCodeSecurity]
+  public static extern unsafe int ImageMngrDoImageModification4Directory(
+    CImageMngr* in0);
+
+  [System.Runtime.InteropServices.DllImport("ImgProviderKern.dll", EntryPoint = "_Bt_CImageMngr_DoImageModification4Filelist_gt_", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+  [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
+  [System.Security.SuppressUnmanagedCodeSecurity]
+  public static extern unsafe int ImageMngrDoImageModification4Filelist(
+    CImageMngr* in0);
+
+  /// <summary>
+  /// Runs native teardown only. The block's memory stays allocated and is released afterwards
+  /// through FreeMemory.
+  /// </summary>
+  [System.Runtime.InteropServices.DllImport("ImgProviderKern.dll", EntryPoint = "_Bt_CImageMngr__ClearTempFiles_gt_", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+  [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
+  [System.Security.SuppressUnmanagedCodeSecurity]
+  public static extern unsafe void ImageMngrDestroy(
+    CImageMngr* in0);
+
+  /// <summary>
+  /// Initializes the raw block in place and returns the object pointer that every other
+  /// ImgProviderKern call takes.
+  /// </summary>
+  [System.Runtime.InteropServices.DllImport("ImgProviderKern.dll", EntryPoint = "_Bt_CImageMngr__ClearTempFiles_lt_D_gt__gt_", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+  [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
+  [System.Security.SuppressUnmanagedCodeSecurity]
+  public static extern unsafe CImageMngr* ImageMngrConstruct(
+    CImageMngr* in0);
+}
