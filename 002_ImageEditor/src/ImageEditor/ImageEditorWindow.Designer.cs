@@ -91,6 +91,7 @@ namespace ImageEditor
             ToGreyscalePage = new TabPage();
             ColourimetricRadioButton = new RadioButton();
             AverageRadioButton = new RadioButton();
+            ThreeDivisionsRadioButton = new RadioButton();
             label1 = new Label();
             ToChromaPage = new TabPage();
             ToChromaBValue = new NumericUpDown();
@@ -341,6 +342,7 @@ namespace ImageEditor
             // 
             ToGreyscalePage.Controls.Add(ColourimetricRadioButton);
             ToGreyscalePage.Controls.Add(AverageRadioButton);
+            ToGreyscalePage.Controls.Add(ThreeDivisionsRadioButton);
             ToGreyscalePage.Controls.Add(label1);
             ToGreyscalePage.Location = new Point(4, 24);
             ToGreyscalePage.Name = "ToGreyscalePage";
@@ -371,6 +373,16 @@ namespace ImageEditor
             AverageRadioButton.TabStop = true;
             AverageRadioButton.Text = "Average";
             AverageRadioButton.UseVisualStyleBackColor = true;
+            // 
+            // ThreeDivisionsRadioButton
+            // 
+            ThreeDivisionsRadioButton.AutoSize = true;
+            ThreeDivisionsRadioButton.Location = new Point(6, 71);
+            ThreeDivisionsRadioButton.Name = "ThreeDivisionsRadioButton";
+            ThreeDivisionsRadioButton.Size = new Size(110, 19);
+            ThreeDivisionsRadioButton.TabIndex = 4;
+            ThreeDivisionsRadioButton.Text = "Three Way Divide";
+            ThreeDivisionsRadioButton.UseVisualStyleBackColor = true;
             // 
             // label1
             // 
