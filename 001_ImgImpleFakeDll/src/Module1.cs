@@ -51,4 +51,36 @@ internal class Module1
   [System.Security.SuppressUnmanagedCodeSecurity]
   public static extern unsafe CImageMngr* ImageMngrConstruct(
     CImageMngr* in0);
+
+  /// <summary>
+  /// The three calls below copy the item into the native manager's own queue; string pointers in
+  /// the item are kept as given.
+  /// </summary>
+  [System.Runtime.InteropServices.DllImport("ImgProviderKern.dll", EntryPoint = "_Bt_CImageMngr_SetActionItem_gt_", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+  [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
+  [System.Security.SuppressUnmanagedCodeSecurity]
+  public static extern unsafe void ImageMngrSetActionItem(
+    CImageMngr* in0,
+    ImgImpleFakeDll.IMG_METHOD_FAKE in1);
+
+  [System.Runtime.InteropServices.DllImport("ImgProviderKern.dll", EntryPoint = "_Bt_CImageMngr_SetImageFile_gt_", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+  [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
+  [System.Security.SuppressUnmanagedCodeSecurity]
+  public static extern unsafe void ImageMngrSetImageFile(
+    CImageMngr* in0,
+    ImgImpleFakeDll.FILE_ITEM_INFO_FAKE in1);
+
+  [System.Runtime.InteropServices.DllImport("ImgProviderKern.dll", EntryPoint = "_Bt_CImageMngr_SetCurDictinary_gt_", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+  [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
+  [System.Security.SuppressUnmanagedCodeSecurity]
+  public static extern unsafe void ImageMngrSetCurDictinary(
+    CImageMngr* in0,
+    ImgImpleFakeDll.DIRCTORY_FINO_FAKE in1);
+}
+
+/// <summary>
+/// The native manager object. Managed code only holds pointers to it, into a 2172-byte block.
+/// </summary>
+internal struct CImageMngr
+{
 }

@@ -8,6 +8,7 @@ namespace ImgImpleFakeDll
   /// Field-for-field holder for one file job. Pointers are stored exactly as given and are never
   /// copied or freed here, so the caller must keep the strings alive while they are in use.
   /// </summary>
+  [StructLayout(LayoutKind.Sequential)]
   public class FILE_ITEM_INFO_FAKE
   {
     public unsafe void* szSrcFullPath;
@@ -122,6 +123,7 @@ namespace ImgImpleFakeDll
   /// Directory counterpart of FILE_ITEM_INFO_FAKE, with the same pointer ownership: the caller
   /// keeps the strings alive.
   /// </summary>
+  [StructLayout(LayoutKind.Sequential)]
   public class DIRCTORY_FINO_FAKE
   {
     public unsafe char* szSrcDirectory;
@@ -164,6 +166,7 @@ namespace ImgImpleFakeDll
     }
   }
 
+  [StructLayout(LayoutKind.Sequential)]
   public class IMG_METHOD_FAKE
   {
     public int type;
@@ -229,6 +232,24 @@ namespace ImgImpleFakeDll
     /// Passes the native result through unchanged. m_pImpl must be constructed and not yet
     /// disposed.
     /// </summary>
+    public unsafe void SetActionItem(IMG_METHOD_FAKE method)
+    {
+      Module1.ImageMngrSetActionItem(this.m_pImpl, method);
+    }
+
+    public unsafe void SetImageFile(FILE_ITEM_INFO_FAKE file)
+    {
+      Module1.ImageMngrSetImageFile(this.m_pImpl, file);
+    }
+
+    /// <summary>
+    /// The directory that DoImageModification4Directory works on.
+    /// </summary>
+    public unsafe DIRCTORY_FINO_FAKE curDictinary
+    {
+      set => Module1.ImageMngrSetCurDictinary(this.m_pImpl, value);
+    }
+
     public unsafe int DoImageModification4FileList()
     {
       return Module1.ImageMngrDoImageModification4Filelist(this.m_pImpl);

@@ -215,6 +215,7 @@ namespace ImageEditor.Controls
             }
         }
     }
+    public delegate void WaterMarkPosChanged_handler(object sender, WaterMarkPosArgs e);
     /// <summary>
     /// Carries the position pair. When raised by WMPosController it holds percentages, not pixels.
     /// </summary>
