@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
-using Xunit;
-
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Tests
 {
@@ -78,6 +76,15 @@ namespace Tests
             string dir = Path.Combine(Path.GetTempPath(), "iet_" + Guid.NewGuid().ToString("N").Substring(0, 8));
             Directory.CreateDirectory(dir);
             return dir;
+        }
+
+        /// <summary>A bitmap of one colour, saved as a PNG at path.</summary>
+        public static string Solid(string path, int w, int h, Color colour)
+        {
+            var bmp = new Bitmap(w, h);
+            using (Graphics g = Graphics.FromImage(bmp)) g.Clear(colour);
+            bmp.Save(path, ImageFormat.Png);
+            return path;
         }
 
         /// <summary>A bitmap with a distinct colour at each pixel.</summary>
