@@ -34,34 +34,61 @@ namespace Tests
 
         public static void Set(object target, string name, object value)
         {
-            Type type = target.GetType();
+            Type type = target as Type ?? target.GetType();
+            object self = target is Type ? null : target;
             FieldInfo f = type.GetField(name, All);
-            if (f != null) f.SetValue(target, value);
-            else type.GetProperty(name, All).SetValue(target, value);
+            if (f != null) f.SetValue(self, value);
+            else type.GetProperty(name, All).SetValue(self, value);
         }
 
         /// <summary>
-        /// Runs the action; every modal window it opens is closed and its text collected.
+        /// Runs the action; each modal window it opens (the newest first) gets the next answer in
+        /// turn, and is closed with Cancel when the answer is null or none is left. Returns the
+        /// text of each window answered, message boxes included.
         /// </summary>
-        public static List<string> Dismissing(Action action, DialogResult answer = DialogResult.Cancel)
+        public static List<string> Dismissing(Action action, params Action<Form>[] answers)
         {
             var seen = new List<string>();
+            int next = 0;
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                foreach (Form f in Application.OpenForms)
-                    if (f.Modal)
-                    {
-                        seen.Add(f.Text + "|" + Texts(f));
-                        f.DialogResult = answer;
-                        f.Close();
-                        break;
-                    }
+                for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
+                {
+                    Form f = Application.OpenForms[i];
+                    if (!f.Modal) continue;
+                    seen.Add(f.Text + "|" + Texts(f));
+                    Action<Form> answer = next < answers.Length ? answers[next] : null;
+                    next++;
+                    if (answer != null) answer(f);
+                    else { f.DialogResult = DialogResult.Cancel; f.Close(); }
+                    break;
+                }
             };
             timer.Start();
             try { action(); }
             finally { timer.Stop(); timer.Dispose(); }
             return seen;
+        }
+
+        /// <summary>An answer that types the values into the window's text boxes, in tab order, and presses OK.</summary>
+        public static Action<Form> Typing(params string[] values) => f =>
+        {
+            var boxes = new List<TextBox>();
+            Collect(f, boxes);
+            boxes.Sort((a, b) => a.TabIndex != b.TabIndex ? a.TabIndex.CompareTo(b.TabIndex) : a.Top != b.Top ? a.Top.CompareTo(b.Top) : a.Left.CompareTo(b.Left));
+            for (int i = 0; i < values.Length; i++) boxes[i].Text = values[i];
+            // Pressed after the timer's tick returns, so a message box it raises gets answered too.
+            f.BeginInvoke(new Action(((Button)f.AcceptButton).PerformClick));
+        };
+
+        static void Collect(Control c, List<TextBox> boxes)
+        {
+            foreach (Control child in c.Controls)
+            {
+                if (child is TextBox t && !t.ReadOnly) boxes.Add(t);
+                Collect(child, boxes);
+            }
         }
 
         static string Texts(Control c)

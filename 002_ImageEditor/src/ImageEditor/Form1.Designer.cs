@@ -1,0 +1,194 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace ImageEditor
+{
+    partial class Form1
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
+        /// Пункт меню с обработчиком.
+        /// </summary>
+        private ToolStripMenuItem Item(string text, System.EventHandler handler)
+        {
+            ToolStripMenuItem mi = new ToolStripMenuItem(text);
+            mi.Click += handler;
+            return mi;
+        }
+
+        private void InitializeComponent()
+        {
+            this.menuStrip1 = new MenuStrip();
+            this.toolStrip1 = new ToolStrip();
+            this.statusStrip1 = new StatusStrip();
+            this.lStatus = new ToolStripStatusLabel();
+            this.pnlLeft = new Panel();
+            this.pnlPalette = new Panel();
+            this.pnlColors = new Panel();
+            this.panel1 = new Panel();
+            this.hScroll = new HScrollBar();
+            this.vScroll = new VScrollBar();
+            this.miCancelAction = Item("Отменить", this.miCancelAction_Click);
+            this.miRestoreAction = Item("Вернуть", this.miRestoreAction_Click);
+            this.tbbCancelAction = new ToolStripButton("Отменить", null, this.miCancelAction_Click);
+            this.tbbReturn = new ToolStripButton("Вернуть", null, this.miRestoreAction_Click);
+            this.miFillShape = Item("Заливать фигуры", this.miFillShape_Click);
+            this.miFixedProportion = Item("Фиксированная пропорция выделения...", this.miFixedProportion_Click);
+            this.miTransparent = Item("Прозрачная вставка", this.miTransparent_Click);
+            this.SuspendLayout();
+            // 
+            // menuStrip1
+            // 
+            ToolStripMenuItem miFile = new ToolStripMenuItem("Файл");
+            miFile.DropDownItems.AddRange(new ToolStripItem[] {
+                Item("Новый", this.miNew_Click),
+                Item("Открыть...", this.miOpen_Click),
+                Item("Сохранить", this.miSave_Click),
+                Item("Сохранить как...", this.miSaveAs_Click),
+                new ToolStripSeparator(),
+                Item("Предыдущий файл", this.miPrevFile_Click),
+                Item("Следующий файл", this.miNextFile_Click),
+                Item("Предыдущий кадр", this.miPrevFrame_Click),
+                Item("Следующий кадр", this.miNextFrame_Click),
+                new ToolStripSeparator(),
+                Item("Выход", this.miExit_Click)});
+            ToolStripMenuItem miEdit = new ToolStripMenuItem("Правка");
+            miEdit.DropDownItems.AddRange(new ToolStripItem[] {
+                this.miCancelAction,
+                this.miRestoreAction,
+                new ToolStripSeparator(),
+                Item("Вырезать", this.miCut_Click),
+                Item("Копировать", this.miCopy_Click),
+                Item("Вставить", this.miPaste_Click),
+                Item("Выделить все", this.miSelectAll_Click),
+                Item("Обрезать по выделению", this.miCrop_Click),
+                Item("Удалить", this.miDelete_Click),
+                Item("Текст...", this.miText_Click)});
+            ToolStripMenuItem miImage = new ToolStripMenuItem("Изображение");
+            miImage.DropDownItems.AddRange(new ToolStripItem[] {
+                Item("Размер изображения...", this.miImageSize_Click),
+                Item("Размер холста...", this.miCanvasSize_Click),
+                new ToolStripSeparator(),
+                Item("Повернуть на 90°", this.miRotate90_Click),
+                Item("Повернуть на 180°", this.miRotate180_Click),
+                Item("Повернуть на 270°", this.miRotate270_Click),
+                Item("Повернуть на угол...", this.miRotateAngle_Click),
+                Item("Отразить по вертикали", this.miReflectVert_Click),
+                Item("Отразить по горизонтали", this.miReflectHorz_Click),
+                new ToolStripSeparator(),
+                Item("Эффекты...", this.miEffects_Click),
+                Item("Муар...", this.miMuar_Click)});
+            ToolStripMenuItem miView = new ToolStripMenuItem("Вид");
+            miView.DropDownItems.AddRange(new ToolStripItem[] {
+                Item("По размеру окна", this.miFit_Click),
+                Item("100 %", this.miActualSize_Click),
+                Item("Увеличить", this.miZoomIn_Click),
+                Item("Уменьшить", this.miZoomOut_Click)});
+            ToolStripMenuItem miOptions = new ToolStripMenuItem("Параметры");
+            miOptions.DropDownItems.AddRange(new ToolStripItem[] {
+                Item("Толщина линии...", this.miLineWidth_Click),
+                this.miFillShape,
+                this.miFixedProportion,
+                this.miTransparent,
+                Item("Цвет фона...", this.miBkColor_Click)});
+            this.menuStrip1.Items.AddRange(new ToolStripItem[] { miFile, miEdit, miImage, miView, miOptions });
+            // 
+            // toolStrip1: undo, redo and a button per tool
+            // 
+            this.toolStrip1.Items.Add(this.tbbCancelAction);
+            this.toolStrip1.Items.Add(this.tbbReturn);
+            this.toolStrip1.Items.Add(new ToolStripSeparator());
+            string[] toolNames = { "Указатель", "Выделение", "Перемещение", "Карандаш", "Кисть", "Прямоугольник",
+                "Эллипс", "Линия", "Заливка", "Ластик", "Многоугольник", "Кривая" };
+            for (int i = 0; i < toolNames.Length; i++)
+            {
+                ToolStripButton tbb = new ToolStripButton(toolNames[i], null, this.tbbTool_Click);
+                tbb.Tag = (ToolType)i;
+                this.toolStrip1.Items.Add(tbb);
+            }
+            // 
+            // statusStrip1
+            // 
+            this.statusStrip1.Items.Add(this.lStatus);
+            // 
+            // pnlLeft: palette and the two current colours
+            // 
+            this.pnlLeft.Dock = DockStyle.Left;
+            this.pnlLeft.Width = 150;
+            this.pnlLeft.Controls.Add(this.pnlPalette);
+            this.pnlLeft.Controls.Add(this.pnlColors);
+            this.pnlPalette.Location = new Point(5, 5);
+            this.pnlPalette.Name = "pnlPalette";
+            this.pnlPalette.Size = new Size(140, 60);
+            this.pnlPalette.Paint += new PaintEventHandler(this.pnlPalette_Paint);
+            this.pnlPalette.MouseDown += new MouseEventHandler(this.pnlPalette_MouseDown);
+            this.pnlColors.Location = new Point(5, 70);
+            this.pnlColors.Name = "pnlColors";
+            this.pnlColors.Size = new Size(60, 40);
+            this.pnlColors.Paint += new PaintEventHandler(this.pnlColors_Paint);
+            // 
+            // panel1: the drawing surface, with its scroll bars
+            // 
+            this.panel1.BackColor = SystemColors.AppWorkspace;
+            this.panel1.Dock = DockStyle.Fill;
+            this.panel1.Name = "panel1";
+            this.panel1.Paint += new PaintEventHandler(this.panel1_Paint);
+            this.panel1.MouseDown += new MouseEventHandler(this.panel1_MouseDown);
+            this.panel1.MouseMove += new MouseEventHandler(this.panel1_MouseMove);
+            this.panel1.MouseUp += new MouseEventHandler(this.panel1_MouseUp);
+            this.panel1.MouseDoubleClick += new MouseEventHandler(this.panel1_MouseDoubleClick);
+            this.panel1.Resize += new System.EventHandler(this.panel1_Resize);
+            this.hScroll.Dock = DockStyle.Bottom;
+            this.hScroll.Scroll += new ScrollEventHandler(this.Scroll_Scroll);
+            this.vScroll.Dock = DockStyle.Right;
+            this.vScroll.Scroll += new ScrollEventHandler(this.Scroll_Scroll);
+            // 
+            // Form1
+            // 
+            this.ClientSize = new Size(1000, 700);
+            this.Controls.Add(this.panel1);
+            this.Controls.Add(this.vScroll);
+            this.Controls.Add(this.hScroll);
+            this.Controls.Add(this.pnlLeft);
+            this.Controls.Add(this.statusStrip1);
+            this.Controls.Add(this.toolStrip1);
+            this.Controls.Add(this.menuStrip1);
+            this.KeyPreview = true;
+            this.KeyDown += new KeyEventHandler(this.Form1_KeyDown);
+            this.KeyUp += new KeyEventHandler(this.Form1_KeyUp);
+            this.MainMenuStrip = this.menuStrip1;
+            this.Name = "Form1";
+            this.Text = "Графический редактор";
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
+        private MenuStrip menuStrip1;
+        private ToolStrip toolStrip1;
+        private StatusStrip statusStrip1;
+        private ToolStripStatusLabel lStatus;
+        private Panel pnlLeft;
+        private Panel pnlPalette;
+        private Panel pnlColors;
+        public Panel panel1;
+        private HScrollBar hScroll;
+        private VScrollBar vScroll;
+        public ToolStripMenuItem miCancelAction;
+        public ToolStripMenuItem miRestoreAction;
+        public ToolStripButton tbbCancelAction;
+        public ToolStripButton tbbReturn;
+        private ToolStripMenuItem miFillShape;
+        private ToolStripMenuItem miFixedProportion;
+        private ToolStripMenuItem miTransparent;
+    }
+}
