@@ -61,6 +61,8 @@ namespace ImageEditor
                 Item("Предыдущий кадр", this.miPrevFrame_Click),
                 Item("Следующий кадр", this.miNextFrame_Click),
                 new ToolStripSeparator(),
+                Item("Пакетная обработка...", this.miBatch_Click),
+                new ToolStripSeparator(),
                 Item("Выход", this.miExit_Click)});
             ToolStripMenuItem miEdit = new ToolStripMenuItem("Правка");
             miEdit.DropDownItems.AddRange(new ToolStripItem[] {
@@ -105,6 +107,7 @@ namespace ImageEditor
             // 
             // toolStrip1: undo, redo and a button per tool
             // 
+            this.toolStrip1.LayoutStyle = ToolStripLayoutStyle.Flow;
             this.toolStrip1.Items.Add(this.tbbCancelAction);
             this.toolStrip1.Items.Add(this.tbbReturn);
             this.toolStrip1.Items.Add(new ToolStripSeparator());

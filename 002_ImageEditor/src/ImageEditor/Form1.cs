@@ -182,6 +182,13 @@ namespace ImageEditor
             RefreshImage();
         }
 
+        private void miBatch_Click(object sender, EventArgs e)
+        {
+            wndBatchOperations wnd = new wndBatchOperations();
+            wnd.ShowDialog(this);
+            wnd.Dispose();
+        }
+
         private void miExit_Click(object sender, EventArgs e)
         {
             this.Close();
