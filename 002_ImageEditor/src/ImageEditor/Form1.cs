@@ -131,7 +131,15 @@ namespace ImageEditor
         {
             if (!ImageEditor.IsLoaded) return;
             SaveFileDialog dlg = new SaveFileDialog();
-            dlg.Filter = "PNG|*.png|JPEG|*.jpg|BMP|*.bmp|GIF|*.gif|TIFF|*.tif";
+            // Типы в порядке FileManager.formats, начиная с индекса 2: фильтр выбирает формат
+            // открытого изображения
+            dlg.Filter = "BMP|*.bmp|JPEG|*.jpg|GIF|*.gif|PNG|*.png|TIFF|*.tif";
+            int index = FileManager.GetFormatIndex(ImageEditor.Format);
+            if (index > 0)
+            {
+                dlg.FilterIndex = index - 1;
+                dlg.DefaultExt = FileManager.def_extensions[index];
+            }
             if (dlg.ShowDialog(this) == DialogResult.OK)
             {
                 SaveImage(dlg.FileName);
