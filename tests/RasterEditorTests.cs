@@ -133,6 +133,10 @@ namespace Tests
 
             Open(White(60, 40));
             Click("miFillShape_Click");
+            Ui.Dismissing(() => Click("miLineWidth_Click"), Ui.Typing("5"));
+            Tool(ToolType.LINE);
+            Drag(30, 30, 55, 30);
+            Assert.Equal(Argb(Color.Black), Argb(At(40, 32)));
             Ui.Call(form, "Form1_KeyDown", form, new KeyEventArgs(Keys.ShiftKey | Keys.Shift));
             Tool(ToolType.RECT);
             Drag(2, 2, 20, 8);
@@ -332,6 +336,18 @@ namespace Tests
             Assert.True(Math.Abs(100 * scale - form.panel1.Width) < 1 || Math.Abs(50 * scale - form.panel1.Height) < 1);
             Click("miActualSize_Click");
             Assert.Equal(1f, Ui.Get<float>(Editor, "scale"));
+
+            Open(White(3000, 50));
+            HScrollBar scroll = Ui.Get<HScrollBar>(form, "hScroll");
+            scroll.Value = 100;
+            Ui.Call(form, "Scroll_Scroll", scroll, new ScrollEventArgs(ScrollEventType.ThumbPosition, 100));
+            Assert.Equal(100f, Ui.Get<float>(Editor, "pos_x"));
+
+            Ui.Dismissing(() => Click("miFixedProportion_Click"), Ui.Typing("2"));
+            Tool(ToolType.SELECTION);
+            Drag(0, 0, 5, 10);
+            Assert.Equal(new PointF(120, 10), Ui.Get<PointF>(Editor, "SelectionEnd"));
+            Click("miFixedProportion_Click");
         }
     }
 }
