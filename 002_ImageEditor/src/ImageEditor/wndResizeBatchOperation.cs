@@ -59,10 +59,13 @@ namespace ImageEditor
                 operation.y_scale = float.Parse(tbYScale.Text);
                 operation.new_x = int.Parse(tbNewX.Text);
                 operation.new_y = int.Parse(tbNewY.Text);
-                // Only the values that the chosen mode uses are checked.
+                // Only the values that the chosen mode uses are checked: with proportions kept,
+                // just the known side.
                 if (operation.fScale && (operation.x_scale <= 0 || operation.y_scale <= 0))
                     throw new Exception("Масштаб должен быть больше нуля");
-                if (!operation.fScale && (operation.new_x <= 0 || operation.new_y <= 0))
+                int smallest = !operation.fSaveProportions ? Math.Min(operation.new_x, operation.new_y)
+                    : operation.fWidthKnown ? operation.new_x : operation.new_y;
+                if (!operation.fScale && smallest <= 0)
                     throw new Exception("Ширина и высота должны быть больше нуля");
                 this.Close();
             }
