@@ -137,7 +137,7 @@ namespace Tests
             Tool(ToolType.LINE);
             Drag(30, 30, 55, 30);
             Assert.Equal(Argb(Color.Black), Argb(At(40, 32)));
-            Ui.Call(form, "Form1_KeyDown", form, new KeyEventArgs(Keys.ShiftKey | Keys.Shift));
+            Ui.Call(form, "Form1_ShiftKey", form, new KeyEventArgs(Keys.ShiftKey | Keys.Shift));
             Tool(ToolType.RECT);
             Drag(2, 2, 20, 8);
             Assert.Equal(Argb(Color.Black), Argb(At(2, 15)));

@@ -261,14 +261,15 @@ static int save(gdImagePtr im, const char *path, int type, int limitKB)
 static int process(CImageMngr *mngr, const char *src, const char *dst, int type, int covered,
                    const char *wmPath, const uint16_t *wmText)
 {
-    if (type == FT_DEFAULT) type = type_of_extension(src);
+    int srcType = type_of_extension(src);
+    if (type == FT_DEFAULT) type = srcType;
     char *target;
     if (is_directory(dst)) {
         const char *name = strrchr(src, '/') ? strrchr(src, '/') + 1 : src;
         const char *dot = strrchr(name, '.');
         int stem = dot ? (int)(dot - name) : (int)strlen(name);
         target = malloc(strlen(dst) + strlen(name) + 8);
-        if (extension_of(type)[0] && type != type_of_extension(src))
+        if (extension_of(type)[0] && type != srcType)
             sprintf(target, "%s/%.*s.%s", dst, stem, name, extension_of(type));
         else
             sprintf(target, "%s/%s", dst, name);

@@ -16,16 +16,6 @@ namespace ImageEditor
             base.Dispose(disposing);
         }
 
-        /// <summary>
-        /// Пункт меню с обработчиком.
-        /// </summary>
-        private ToolStripMenuItem Item(string text, System.EventHandler handler)
-        {
-            ToolStripMenuItem mi = new ToolStripMenuItem(text);
-            mi.Click += handler;
-            return mi;
-        }
-
         private void InitializeComponent()
         {
             this.menuStrip1 = new MenuStrip();
@@ -38,71 +28,71 @@ namespace ImageEditor
             this.panel1 = new Panel();
             this.hScroll = new HScrollBar();
             this.vScroll = new VScrollBar();
-            this.miCancelAction = Item("Отменить", this.miCancelAction_Click);
-            this.miRestoreAction = Item("Вернуть", this.miRestoreAction_Click);
+            this.miCancelAction = new ToolStripMenuItem("Отменить", null, this.miCancelAction_Click);
+            this.miRestoreAction = new ToolStripMenuItem("Вернуть", null, this.miRestoreAction_Click);
             this.tbbCancelAction = new ToolStripButton("Отменить", null, this.miCancelAction_Click);
             this.tbbReturn = new ToolStripButton("Вернуть", null, this.miRestoreAction_Click);
-            this.miFillShape = Item("Заливать фигуры", this.miFillShape_Click);
-            this.miFixedProportion = Item("Фиксированная пропорция выделения...", this.miFixedProportion_Click);
-            this.miTransparent = Item("Прозрачная вставка", this.miTransparent_Click);
+            this.miFillShape = new ToolStripMenuItem("Заливать фигуры", null, this.miFillShape_Click);
+            this.miFixedProportion = new ToolStripMenuItem("Фиксированная пропорция выделения...", null, this.miFixedProportion_Click);
+            this.miTransparent = new ToolStripMenuItem("Прозрачная вставка", null, this.miTransparent_Click);
             this.SuspendLayout();
             // 
             // menuStrip1
             // 
             ToolStripMenuItem miFile = new ToolStripMenuItem("Файл");
             miFile.DropDownItems.AddRange(new ToolStripItem[] {
-                Item("Новый", this.miNew_Click),
-                Item("Открыть...", this.miOpen_Click),
-                Item("Сохранить", this.miSave_Click),
-                Item("Сохранить как...", this.miSaveAs_Click),
+                new ToolStripMenuItem("Новый", null, this.miNew_Click),
+                new ToolStripMenuItem("Открыть...", null, this.miOpen_Click),
+                new ToolStripMenuItem("Сохранить", null, this.miSave_Click),
+                new ToolStripMenuItem("Сохранить как...", null, this.miSaveAs_Click),
                 new ToolStripSeparator(),
-                Item("Предыдущий файл", this.miPrevFile_Click),
-                Item("Следующий файл", this.miNextFile_Click),
-                Item("Предыдущий кадр", this.miPrevFrame_Click),
-                Item("Следующий кадр", this.miNextFrame_Click),
+                new ToolStripMenuItem("Предыдущий файл", null, this.miPrevFile_Click),
+                new ToolStripMenuItem("Следующий файл", null, this.miNextFile_Click),
+                new ToolStripMenuItem("Предыдущий кадр", null, this.miPrevFrame_Click),
+                new ToolStripMenuItem("Следующий кадр", null, this.miNextFrame_Click),
                 new ToolStripSeparator(),
-                Item("Пакетная обработка...", this.miBatch_Click),
+                new ToolStripMenuItem("Пакетная обработка...", null, this.miBatch_Click),
                 new ToolStripSeparator(),
-                Item("Выход", this.miExit_Click)});
+                new ToolStripMenuItem("Выход", null, this.miExit_Click)});
             ToolStripMenuItem miEdit = new ToolStripMenuItem("Правка");
             miEdit.DropDownItems.AddRange(new ToolStripItem[] {
                 this.miCancelAction,
                 this.miRestoreAction,
                 new ToolStripSeparator(),
-                Item("Вырезать", this.miCut_Click),
-                Item("Копировать", this.miCopy_Click),
-                Item("Вставить", this.miPaste_Click),
-                Item("Выделить все", this.miSelectAll_Click),
-                Item("Обрезать по выделению", this.miCrop_Click),
-                Item("Удалить", this.miDelete_Click),
-                Item("Текст...", this.miText_Click)});
+                new ToolStripMenuItem("Вырезать", null, this.miCut_Click),
+                new ToolStripMenuItem("Копировать", null, this.miCopy_Click),
+                new ToolStripMenuItem("Вставить", null, this.miPaste_Click),
+                new ToolStripMenuItem("Выделить все", null, this.miSelectAll_Click),
+                new ToolStripMenuItem("Обрезать по выделению", null, this.miCrop_Click),
+                new ToolStripMenuItem("Удалить", null, this.miDelete_Click),
+                new ToolStripMenuItem("Текст...", null, this.miText_Click)});
             ToolStripMenuItem miImage = new ToolStripMenuItem("Изображение");
             miImage.DropDownItems.AddRange(new ToolStripItem[] {
-                Item("Размер изображения...", this.miImageSize_Click),
-                Item("Размер холста...", this.miCanvasSize_Click),
+                new ToolStripMenuItem("Размер изображения...", null, this.miImageSize_Click),
+                new ToolStripMenuItem("Размер холста...", null, this.miCanvasSize_Click),
                 new ToolStripSeparator(),
-                Item("Повернуть на 90°", this.miRotate90_Click),
-                Item("Повернуть на 180°", this.miRotate180_Click),
-                Item("Повернуть на 270°", this.miRotate270_Click),
-                Item("Повернуть на угол...", this.miRotateAngle_Click),
-                Item("Отразить по вертикали", this.miReflectVert_Click),
-                Item("Отразить по горизонтали", this.miReflectHorz_Click),
+                new ToolStripMenuItem("Повернуть на 90°", null, this.miRotate90_Click),
+                new ToolStripMenuItem("Повернуть на 180°", null, this.miRotate180_Click),
+                new ToolStripMenuItem("Повернуть на 270°", null, this.miRotate270_Click),
+                new ToolStripMenuItem("Повернуть на угол...", null, this.miRotateAngle_Click),
+                new ToolStripMenuItem("Отразить по вертикали", null, this.miReflectVert_Click),
+                new ToolStripMenuItem("Отразить по горизонтали", null, this.miReflectHorz_Click),
                 new ToolStripSeparator(),
-                Item("Эффекты...", this.miEffects_Click),
-                Item("Муар...", this.miMuar_Click)});
+                new ToolStripMenuItem("Эффекты...", null, this.miEffects_Click),
+                new ToolStripMenuItem("Муар...", null, this.miMuar_Click)});
             ToolStripMenuItem miView = new ToolStripMenuItem("Вид");
             miView.DropDownItems.AddRange(new ToolStripItem[] {
-                Item("По размеру окна", this.miFit_Click),
-                Item("100 %", this.miActualSize_Click),
-                Item("Увеличить", this.miZoomIn_Click),
-                Item("Уменьшить", this.miZoomOut_Click)});
+                new ToolStripMenuItem("По размеру окна", null, this.miFit_Click),
+                new ToolStripMenuItem("100 %", null, this.miActualSize_Click),
+                new ToolStripMenuItem("Увеличить", null, this.miZoomIn_Click),
+                new ToolStripMenuItem("Уменьшить", null, this.miZoomOut_Click)});
             ToolStripMenuItem miOptions = new ToolStripMenuItem("Параметры");
             miOptions.DropDownItems.AddRange(new ToolStripItem[] {
-                Item("Толщина линии...", this.miLineWidth_Click),
+                new ToolStripMenuItem("Толщина линии...", null, this.miLineWidth_Click),
                 this.miFillShape,
                 this.miFixedProportion,
                 this.miTransparent,
-                Item("Цвет фона...", this.miBkColor_Click)});
+                new ToolStripMenuItem("Цвет фона...", null, this.miBkColor_Click)});
             this.menuStrip1.Items.AddRange(new ToolStripItem[] { miFile, miEdit, miImage, miView, miOptions });
             // 
             // toolStrip1: undo, redo and a button per tool
@@ -167,8 +157,8 @@ namespace ImageEditor
             this.Controls.Add(this.toolStrip1);
             this.Controls.Add(this.menuStrip1);
             this.KeyPreview = true;
-            this.KeyDown += new KeyEventHandler(this.Form1_KeyDown);
-            this.KeyUp += new KeyEventHandler(this.Form1_KeyUp);
+            this.KeyDown += new KeyEventHandler(this.Form1_ShiftKey);
+            this.KeyUp += new KeyEventHandler(this.Form1_ShiftKey);
             this.MainMenuStrip = this.menuStrip1;
             this.Name = "Form1";
             this.Text = "Графический редактор";

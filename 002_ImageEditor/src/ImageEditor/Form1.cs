@@ -151,9 +151,10 @@ namespace ImageEditor
         {
             try
             {
-                ImageEditor.Save(file, ImageEditor.GetExtFormat(Path.GetExtension(file)));
+                System.Drawing.Imaging.ImageFormat format = ImageEditor.GetExtFormat(Path.GetExtension(file));
+                ImageEditor.Save(file, format);
                 ImageEditor.filename = file;
-                ImageEditor.Format = ImageEditor.GetExtFormat(Path.GetExtension(file));
+                ImageEditor.Format = format;
             }
             catch (Exception ex)
             {
@@ -176,18 +177,21 @@ namespace ImageEditor
             RefreshImage();
         }
 
-        private void miPrevFrame_Click(object sender, EventArgs e)
+        private void StepFrame(int step)
         {
             if (!ImageEditor.IsLoaded || ImageEditor.filename == "") return;
-            ImageEditor.LoadBitmap(ImageEditor.filename, ImageEditor.CurrentFrame - 1);
+            ImageEditor.LoadBitmap(ImageEditor.filename, ImageEditor.CurrentFrame + step);
             RefreshImage();
+        }
+
+        private void miPrevFrame_Click(object sender, EventArgs e)
+        {
+            StepFrame(-1);
         }
 
         private void miNextFrame_Click(object sender, EventArgs e)
         {
-            if (!ImageEditor.IsLoaded || ImageEditor.filename == "") return;
-            ImageEditor.LoadBitmap(ImageEditor.filename, ImageEditor.CurrentFrame + 1);
-            RefreshImage();
+            StepFrame(1);
         }
 
         private void miBatch_Click(object sender, EventArgs e)
@@ -261,11 +265,16 @@ namespace ImageEditor
 
         private void miDelete_Click(object sender, EventArgs e)
         {
+            EraseSelection();
+            RefreshImage();
+        }
+
+        private void EraseSelection()
+        {
             if (!HasSelection()) return;
             ImageSaver.AddCopy();
             ImageEditor.CorrectSelection();
             ImageEditor.EraseArea();
-            RefreshImage();
         }
 
         private void miText_Click(object sender, EventArgs e)
@@ -280,28 +289,29 @@ namespace ImageEditor
         }
 
         // Изображение ------------------------------------------------------
-        private void miImageSize_Click(object sender, EventArgs e)
+        // Размер изображения (с растяжением) или холста, из dlgImageSize
+        private void ChangeSize(bool canvas)
         {
             if (!ImageEditor.IsLoaded) return;
             dlgImageSize dlg = new dlgImageSize(ImageEditor.image.Width, ImageEditor.image.Height);
-            if (dlg.ShowDialog(this) == DialogResult.OK)
-            {
-                ImageSaver.AddCopy();
-                ImageEditor.ResizeImage(dlg.ReturnedSize.Width, dlg.ReturnedSize.Height);
-                RefreshImage();
-            }
+            if (dlg.ShowDialog(this) != DialogResult.OK) return;
+            Size size = dlg.ReturnedSize;
+            ImageSaver.AddCopy();
+            if (canvas)
+                ImageEditor.SetImageSize(size.Width, size.Height);
+            else
+                ImageEditor.ResizeImage(size.Width, size.Height);
+            RefreshImage();
+        }
+
+        private void miImageSize_Click(object sender, EventArgs e)
+        {
+            ChangeSize(false);
         }
 
         private void miCanvasSize_Click(object sender, EventArgs e)
         {
-            if (!ImageEditor.IsLoaded) return;
-            dlgImageSize dlg = new dlgImageSize(ImageEditor.image.Width, ImageEditor.image.Height);
-            if (dlg.ShowDialog(this) == DialogResult.OK)
-            {
-                ImageSaver.AddCopy();
-                ImageEditor.SetImageSize(dlg.ReturnedSize.Width, dlg.ReturnedSize.Height);
-                RefreshImage();
-            }
+            ChangeSize(true);
         }
 
         private void Rotate(double angle)
@@ -535,12 +545,8 @@ namespace ImageEditor
             panel1.Invalidate();
         }
 
-        private void Form1_KeyDown(object sender, KeyEventArgs e)
-        {
-            fShift = e.Shift;
-        }
-
-        private void Form1_KeyUp(object sender, KeyEventArgs e)
+        // Нажатия и отпускания клавиш: запоминаем, удерживается ли Shift
+        private void Form1_ShiftKey(object sender, KeyEventArgs e)
         {
             fShift = e.Shift;
         }
@@ -627,11 +633,6 @@ namespace ImageEditor
                     break;
                 case ToolType.PENCIL:
                 case ToolType.BRUSH:
-                    if (tool.CountPoints == 0) return;
-                    tool.point2 = ImageEditor.WndToImage(new PointF(e.X, e.Y));
-                    tool.CountPoints = 2;
-                    ApplyTool();
-                    break;
                 case ToolType.LINE:
                 case ToolType.RECT:
                 case ToolType.ELLIPSE:
@@ -639,6 +640,8 @@ namespace ImageEditor
                     if (tool.CountPoints == 0) return;
                     tool.point2 = ImageEditor.WndToImage(new PointF(e.X, e.Y));
                     tool.CountPoints = 2;
+                    // Карандаш и кисть рисуют сразу, остальные показываются в panel1_Paint
+                    if (tool.type == ToolType.PENCIL || tool.type == ToolType.BRUSH) ApplyTool();
                     break;
                 default:
                     return;
@@ -659,10 +662,7 @@ namespace ImageEditor
                     break;
                 case ToolType.ERASE:
                     ImageEditor.SetSelectionEnd(e.X, e.Y);
-                    if (!HasSelection()) break;
-                    ImageSaver.AddCopy();
-                    ImageEditor.CorrectSelection();
-                    ImageEditor.EraseArea();
+                    EraseSelection();
                     ImageEditor.ClearSelection();
                     break;
                 case ToolType.PENCIL:
