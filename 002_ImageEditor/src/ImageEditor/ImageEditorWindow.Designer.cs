@@ -673,6 +673,7 @@ namespace ImageEditor
             AutoScaleDimensions = new SizeF(7F, 15F);
             AutoScaleMode = AutoScaleMode.Font;
             ClientSize = new Size(784, 561);
+            Font = new Font("Segoe UI", 9F);
             Controls.Add(OperationProgressBar);
             Controls.Add(ApplyButton);
             Controls.Add(FilterSelect);
