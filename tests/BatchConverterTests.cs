@@ -88,7 +88,6 @@ namespace Tests
         {
             ImageEditorDlg dlg = Dialog(entries ?? TwoFilesAndAFolder());
             Ui.Get<TextBox>(dlg, "OutputPath").Text = Path.Combine(dir, "out");
-            Directory.CreateDirectory(Path.Combine(dir, "out"));
             Ui.Get<CheckBox>(dlg, "CoverCheck").Checked = true;
             settings(dlg);
             Ui.Click(dlg, "StartBt_Click");

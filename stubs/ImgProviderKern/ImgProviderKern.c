@@ -112,6 +112,13 @@ static int is_directory(const char *path)
     return stat(path, &st) == 0 && S_ISDIR(st.st_mode);
 }
 
+/* Makes each missing folder before the path's last '/'. */
+static void make_parents(char *path)
+{
+    for (char *p = path + 1; *p; p++)
+        if (*p == '/') { *p = 0; mkdir(path, 0777); *p = '/'; }
+}
+
 static void *read_file(const char *path, int *size)
 {
     FILE *f = fopen(path, "rb");
@@ -257,7 +264,8 @@ static int save(gdImagePtr im, const char *path, int type, int limitKB)
     return ok;
 }
 
-/* One file through every queued method; returns 1 when a file was written. */
+/* One file through every queued method into dst, a folder or (from PushFileList) a file name;
+   returns 1 when a file was written. */
 static int process(CImageMngr *mngr, const char *src, const char *dst, int type, int covered,
                    const char *wmPath, const uint16_t *wmText)
 {
@@ -291,6 +299,7 @@ static int process(CImageMngr *mngr, const char *src, const char *dst, int type,
             default: break; /* TYPE_CONVERT: the save type only */
             }
         }
+        make_parents(target);
         written = save(im, target, type == FT_DEFAULT ? FT_PNG : type, limitKB);
     }
     free(target);
@@ -349,6 +358,7 @@ int _Bt_CImageMngr_DoImageModification4Directory_gt_(CImageMngr *self)
     char *srcDir = to_utf8(d->szSrcDirectory, d->iSrcLen, 1), *dstDir = to_utf8(d->szDestDirectory, d->iDestLen, 1);
     char *wm = to_utf8(d->szWarterMark, 0, 1);
     int count = 0;
+    if (dstDir) { make_parents(dstDir); mkdir(dstDir, 0777); }
     DIR *dir = srcDir && dstDir ? opendir(srcDir) : NULL;
     struct dirent *e;
     while (dir && (e = readdir(dir))) {
