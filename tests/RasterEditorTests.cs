@@ -137,9 +137,12 @@ namespace Tests
             Tool(ToolType.LINE);
             Drag(30, 30, 55, 30);
             Assert.Equal(Argb(Color.Black), Argb(At(40, 32)));
-            Ui.Call(form, "Form1_ShiftKey", form, new KeyEventArgs(Keys.ShiftKey | Keys.Shift));
+            // Shift held after a dialog, in the key state of Mono's X11 driver that Control.ModifierKeys reads
+            byte[] keys = Ui.Get<byte[]>(Ui.Get<object>(typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUIX11"), "Keyboard"), "key_state_table");
+            keys[(int)Keys.ShiftKey] = 0x80;
             Tool(ToolType.RECT);
             Drag(2, 2, 20, 8);
+            keys[(int)Keys.ShiftKey] = 0;
             Assert.Equal(Argb(Color.Black), Argb(At(2, 15)));
             Assert.Equal(Argb(Color.Black), Argb(At(10, 20)));
         }
@@ -261,6 +264,9 @@ namespace Tests
             var messages = Ui.Dismissing(() => Click("miImageSize_Click"), Ui.Typing("abc", "10"), null, Ui.Typing("20", "10"));
             Assert.Contains(messages, m => m.StartsWith("Ошибка"));
             Assert.Equal(new Size(20, 10), Image.Size);
+            messages = Ui.Dismissing(() => Click("miCanvasSize_Click"), Ui.Typing("0", "12"), null);
+            Assert.StartsWith("Ошибка", messages[1]);
+            Assert.Equal(new Size(20, 10), Image.Size);
             Ui.Dismissing(() => Click("miCanvasSize_Click"), Ui.Typing("30", "12"));
             Assert.Equal(new Size(30, 12), Image.Size);
             Assert.Equal(Argb(Color.White), Argb(At(25, 5)));
@@ -312,7 +318,9 @@ namespace Tests
             Assert.Equal(Color.FromArgb(255, 255, 255), AfterEffect("button2"));
 
             Open(file);
-            string black = Ui.Solid(Path.Combine(dir, "black.png"), 5, 5, Color.Black);
+            string black = Path.Combine(dir, "black.gif");
+            using (var solid = new Bitmap(Ui.Solid(Path.Combine(dir, "black.png"), 5, 5, Color.Black)))
+                solid.Save(black, ImageFormat.Gif);
             Ui.Dismissing(() => Ui.Call(form, "ApplyMuar", black), Ui.Typing(0.5f.ToString()));
             Assert.Equal(Color.FromArgb(50, 75, 100), At(2, 2));
         }

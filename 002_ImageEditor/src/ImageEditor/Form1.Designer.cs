@@ -156,9 +156,6 @@ namespace ImageEditor
             this.Controls.Add(this.statusStrip1);
             this.Controls.Add(this.toolStrip1);
             this.Controls.Add(this.menuStrip1);
-            this.KeyPreview = true;
-            this.KeyDown += new KeyEventHandler(this.Form1_ShiftKey);
-            this.KeyUp += new KeyEventHandler(this.Form1_ShiftKey);
             this.MainMenuStrip = this.menuStrip1;
             this.Name = "Form1";
             this.Text = "Графический редактор";

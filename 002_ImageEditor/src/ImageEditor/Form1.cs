@@ -13,7 +13,6 @@ namespace ImageEditor
     {
         private ColorControl palette = new ColorControl();
         private bool fMouseDown = false;
-        private bool fShift = false;
 
         public Form1()
         {
@@ -296,6 +295,11 @@ namespace ImageEditor
             dlgImageSize dlg = new dlgImageSize(ImageEditor.image.Width, ImageEditor.image.Height);
             if (dlg.ShowDialog(this) != DialogResult.OK) return;
             Size size = dlg.ReturnedSize;
+            if (size.Width <= 0 || size.Height <= 0)
+            {
+                MessageBox.Show(this, "Ширина и высота должны быть больше нуля", "Ошибка");
+                return;
+            }
             ImageSaver.AddCopy();
             if (canvas)
                 ImageEditor.SetImageSize(size.Width, size.Height);
@@ -401,7 +405,9 @@ namespace ImageEditor
             }
             MuarParams mp = new MuarParams();
             mp.f = f;
-            mp.bmp2 = new Bitmap(file);
+            // 32-битная копия: LockBits в ImageBits не работает с изображениями с палитрой
+            using (Bitmap second = new Bitmap(file))
+                mp.bmp2 = new Bitmap(second);
             ImageSaver.AddCopy();
             ImageEditor.image = ImageEditor.ApplyPixelFilter(ImageEditor.image, PixelFilter.MUAR, mp);
             mp.bmp2.Dispose();
@@ -545,12 +551,6 @@ namespace ImageEditor
             panel1.Invalidate();
         }
 
-        // Нажатия и отпускания клавиш: запоминаем, удерживается ли Shift
-        private void Form1_ShiftKey(object sender, KeyEventArgs e)
-        {
-            fShift = e.Shift;
-        }
-
         private void panel1_Paint(object sender, PaintEventArgs e)
         {
             ImageEditor.DrawBitmap(e.Graphics, e.ClipRectangle);
@@ -674,7 +674,7 @@ namespace ImageEditor
                 case ToolType.ELLIPSE:
                 case ToolType.DRAG:
                     if (tool.CountPoints == 0) break;
-                    if (fShift && tool.type != ToolType.DRAG)
+                    if ((Control.ModifierKeys & Keys.Shift) != 0 && tool.type != ToolType.DRAG)
                         GraphicTool.MouseUpEvent_Shift(e);
                     else
                         GraphicTool.MouseUpEvent(e);
