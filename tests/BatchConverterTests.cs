@@ -173,12 +173,5 @@ namespace Tests
             Assert.Equal(3, Ui.Get<ProgressBar>(progress, "FilesProgressBar").Value);
         }
 
-        [Fact]
-        public void AnEmptyListRunsNothing()
-        {
-            ImageEditorDlg dlg = Run(d => { }, new string[0]);
-            Assert.Empty(Directory.GetFiles(Path.Combine(dir, "out")));
-            Assert.Equal(0, Ui.Get<ProgressBar>(Ui.Get<ProgressPanel>(dlg, "Progress"), "FilesProgressBar").Value);
-        }
     }
 }

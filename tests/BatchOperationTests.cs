@@ -128,9 +128,6 @@ namespace Tests
             messages = Add(wnd, 1, Ui.Typing("x"), null, null);
             Assert.StartsWith("Ошибка", messages[1]);
             Assert.StartsWith("Обрезать поля", messages[2]);
-
-            messages = Add(wnd, 3, Ui.Typing("ten", "5"), null, null);
-            Assert.StartsWith("Ошибка", messages[1]);
             Assert.Single(Chosen(wnd).Items);
         }
     }

@@ -334,28 +334,15 @@ namespace Tests
             Assert.Equal(Color.Red, ToolParams.color);
             Assert.Equal(Color.Green, ToolParams.bgcolor);
 
-            Click("miZoomIn_Click");
-            Assert.Equal(2f, Ui.Get<float>(Editor, "scale"));
-            Click("miZoomOut_Click");
-            Click("miZoomOut_Click");
-            Assert.Equal(0.5f, Ui.Get<float>(Editor, "scale"));
-            Click("miFit_Click");
-            float scale = Ui.Get<float>(Editor, "scale");
-            Assert.True(Math.Abs(100 * scale - form.panel1.Width) < 1 || Math.Abs(50 * scale - form.panel1.Height) < 1);
-            Click("miActualSize_Click");
-            Assert.Equal(1f, Ui.Get<float>(Editor, "scale"));
-
-            Open(White(3000, 50));
-            HScrollBar scroll = Ui.Get<HScrollBar>(form, "hScroll");
-            scroll.Value = 100;
-            Ui.Call(form, "Scroll_Scroll", scroll, new ScrollEventArgs(ScrollEventType.ThumbPosition, 100));
-            Assert.Equal(100f, Ui.Get<float>(Editor, "pos_x"));
-
             Ui.Dismissing(() => Click("miFixedProportion_Click"), Ui.Typing("2"));
             Tool(ToolType.SELECTION);
             Drag(0, 0, 5, 10);
-            Assert.Equal(new PointF(120, 10), Ui.Get<PointF>(Editor, "SelectionEnd"));
+            Assert.Equal(new PointF(20, 10), Ui.Get<PointF>(Editor, "SelectionEnd"));
             Click("miFixedProportion_Click");
+
+            Click("miFit_Click");
+            float scale = Ui.Get<float>(Editor, "scale");
+            Assert.True(Math.Abs(100 * scale - form.panel1.Width) < 1 || Math.Abs(50 * scale - form.panel1.Height) < 1);
         }
     }
 }

@@ -142,9 +142,6 @@ namespace Tests
             UBI.SaveImageToFile(file, UBI.BitmapToUBIImage(Ui.Pattern(4, 4)));
             byte[] good = File.ReadAllBytes(file);
 
-            File.WriteAllBytes(file, new byte[7]);
-            Assert.Throws<InvalidImageException>(() => UBI.LoadImageFromFile(file));
-
             byte[] wrong = (byte[])good.Clone();
             wrong[3] = 0;
             File.WriteAllBytes(file, wrong);

@@ -228,10 +228,6 @@ namespace ImgImpleFakeDll
       Module1.FreeMemory((void*) pImpl);
     }
 
-    /// <summary>
-    /// Passes the native result through unchanged. m_pImpl must be constructed and not yet
-    /// disposed.
-    /// </summary>
     public unsafe void SetActionItem(IMG_METHOD_FAKE method)
     {
       Module1.ImageMngrSetActionItem(this.m_pImpl, method);
@@ -250,6 +246,10 @@ namespace ImgImpleFakeDll
       set => Module1.ImageMngrSetCurDictinary(this.m_pImpl, value);
     }
 
+    /// <summary>
+    /// Passes the native result through unchanged. m_pImpl must be constructed and not yet
+    /// disposed.
+    /// </summary>
     public unsafe int DoImageModification4FileList()
     {
       return Module1.ImageMngrDoImageModification4Filelist(this.m_pImpl);

@@ -24,7 +24,6 @@ namespace ImageEditor
             this.lStatus = new ToolStripStatusLabel();
             this.pnlLeft = new Panel();
             this.pnlPalette = new Panel();
-            this.pnlColors = new Panel();
             this.panel1 = new Panel();
             this.hScroll = new HScrollBar();
             this.vScroll = new VScrollBar();
@@ -114,21 +113,16 @@ namespace ImageEditor
             // 
             this.statusStrip1.Items.Add(this.lStatus);
             // 
-            // pnlLeft: palette and the two current colours
+            // pnlLeft: palette
             // 
             this.pnlLeft.Dock = DockStyle.Left;
             this.pnlLeft.Width = 150;
             this.pnlLeft.Controls.Add(this.pnlPalette);
-            this.pnlLeft.Controls.Add(this.pnlColors);
             this.pnlPalette.Location = new Point(5, 5);
             this.pnlPalette.Name = "pnlPalette";
             this.pnlPalette.Size = new Size(140, 60);
             this.pnlPalette.Paint += new PaintEventHandler(this.pnlPalette_Paint);
             this.pnlPalette.MouseDown += new MouseEventHandler(this.pnlPalette_MouseDown);
-            this.pnlColors.Location = new Point(5, 70);
-            this.pnlColors.Name = "pnlColors";
-            this.pnlColors.Size = new Size(60, 40);
-            this.pnlColors.Paint += new PaintEventHandler(this.pnlColors_Paint);
             // 
             // panel1: the drawing surface, with its scroll bars
             // 
@@ -169,7 +163,6 @@ namespace ImageEditor
         private ToolStripStatusLabel lStatus;
         private Panel pnlLeft;
         private Panel pnlPalette;
-        private Panel pnlColors;
         public Panel panel1;
         private HScrollBar hScroll;
         private VScrollBar vScroll;

@@ -525,18 +525,6 @@ namespace ImageEditor
             else
                 ToolParams.color = palette.GetColorAt(e.X, e.Y);
             pnlPalette.Invalidate();
-            pnlColors.Invalidate();
-        }
-
-        private void pnlColors_Paint(object sender, PaintEventArgs e)
-        {
-            Brush b = new SolidBrush(ToolParams.bgcolor);
-            e.Graphics.FillRectangle(b, 20, 15, 35, 22);
-            b.Dispose();
-            b = new SolidBrush(ToolParams.color);
-            e.Graphics.FillRectangle(b, 2, 2, 35, 22);
-            b.Dispose();
-            e.Graphics.DrawRectangle(Pens.Black, 2, 2, 35, 22);
         }
 
         // Инструменты ------------------------------------------------------

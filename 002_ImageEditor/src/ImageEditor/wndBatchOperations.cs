@@ -26,7 +26,6 @@ namespace ImageEditor
         private TextBox tbOutput;
         private Button bOutput;
         private Button bRun;
-        private Button bClose;
         private Label lResult;
 
         public wndBatchOperations()
@@ -40,8 +39,8 @@ namespace ImageEditor
             BatchOperation prototype = prototypes[cbOperation.SelectedIndex];
             BatchOperation oper = prototype.InvokeEditor(this);
             // Операция без собственного редактора добавляется как есть
-            if (oper == null && prototype.GetType().GetMethod("InvokeEditor").DeclaringType == typeof(BatchOperation))
-                oper = (BatchOperation)Activator.CreateInstance(prototype.GetType());
+            if (oper == null && prototype is BatchGrayOperation)
+                oper = new BatchGrayOperation();
             if (oper != null)
                 lbOperations.Items.Add(oper);
         }
@@ -69,11 +68,6 @@ namespace ImageEditor
             if (dlg.ShowDialog(this) == DialogResult.OK)
                 tb.Text = dlg.SelectedPath;
             dlg.Dispose();
-        }
-
-        private void bClose_Click(object sender, EventArgs e)
-        {
-            this.Close();
         }
 
         private void bRun_Click(object sender, EventArgs e)
@@ -146,7 +140,6 @@ namespace ImageEditor
             this.tbOutput = new TextBox();
             this.bOutput = new Button();
             this.bRun = new Button();
-            this.bClose = new Button();
             this.lResult = new Label();
             this.SuspendLayout();
             // 
@@ -203,30 +196,23 @@ namespace ImageEditor
             this.bOutput.Text = "...";
             this.bOutput.Click += new EventHandler(this.bOutput_Click);
             // 
-            // lResult, bRun, bClose
+            // lResult, bRun
             // 
             this.lResult.Location = new Point(12, 245);
             this.lResult.Name = "lResult";
             this.lResult.Size = new Size(200, 30);
-            this.bRun.Location = new Point(218, 242);
+            this.bRun.Location = new Point(325, 242);
             this.bRun.Name = "bRun";
             this.bRun.Size = new Size(99, 27);
             this.bRun.Text = "Выполнить";
             this.bRun.Click += new EventHandler(this.bRun_Click);
-            this.bClose.DialogResult = DialogResult.Cancel;
-            this.bClose.Location = new Point(325, 242);
-            this.bClose.Name = "bClose";
-            this.bClose.Size = new Size(99, 27);
-            this.bClose.Text = "Закрыть";
-            this.bClose.Click += new EventHandler(this.bClose_Click);
             // 
             // wndBatchOperations
             // 
-            this.CancelButton = this.bClose;
             this.ClientSize = new Size(436, 282);
             this.Controls.AddRange(new Control[] { this.cbOperation, this.bAdd, this.lbOperations, this.bRemove,
                 this.label1, this.tbSource, this.bSource, this.label2, this.tbOutput, this.bOutput,
-                this.lResult, this.bRun, this.bClose });
+                this.lResult, this.bRun });
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
