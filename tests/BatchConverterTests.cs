@@ -37,12 +37,6 @@ namespace Tests
             return new[] { a, b, folder };
         }
 
-        static Bitmap Read(string path)
-        {
-            using (var image = Image.FromFile(path))
-                return new Bitmap(image);
-        }
-
         [Fact]
         public void ArgumentsAreListedAndTheListSkipsRepeatsAndDeletes()
         {
@@ -107,8 +101,8 @@ namespace Tests
                 Ui.Get<ComboBox>(d, "SizeRuleCombo").SelectedIndex = 1;
                 Ui.Get<CBaseOnPercent>(d, "m_basePercent").Percent = 50;
             });
-            Assert.Equal(new Size(20, 10), Read(Out("a.png")).Size);
-            Assert.Equal(new Size(20, 10), Read(Out("c.jpg")).Size);
+            Assert.Equal(new Size(20, 10), Ui.Read(Out("a.png")).Size);
+            Assert.Equal(new Size(20, 10), Ui.Read(Out("c.jpg")).Size);
 
             Run(d =>
             {
@@ -118,7 +112,7 @@ namespace Tests
                 Ui.Get<CBaseOnImageSize>(d, "m_baseImageSize").height = 10;
                 Ui.Get<CheckBox>(d, "SizeLockCheck").Checked = true;
             });
-            Assert.Equal(new Size(10, 5), Read(Out("b.bmp")).Size);
+            Assert.Equal(new Size(10, 5), Ui.Read(Out("b.bmp")).Size);
 
             Run(d =>
             {
@@ -143,7 +137,7 @@ namespace Tests
                 Ui.Call(pos, "WMPosController_MouseUp", pos, new MouseEventArgs(MouseButtons.Left, 1, 5 + pos.Width / 2, 5 + pos.Height / 2, 0));
                 Ui.Get<NumericUpDown>(d, "AlphaValue").Value = 100;
             }, new[] { white });
-            Bitmap result = Read(Out("white.png"));
+            Bitmap result = Ui.Read(Out("white.png"));
             Assert.Equal(Color.Blue.ToArgb(), result.GetPixel(51, 26).ToArgb());
             Assert.Equal(Color.White.ToArgb(), result.GetPixel(48, 23).ToArgb());
 
@@ -153,7 +147,7 @@ namespace Tests
                 utility.g_SelectedColor = Color.Red;
                 Ui.Get<NumericUpDown>(d, "AlphaValue").Value = 60;
             }, new[] { white });
-            Bitmap text = Read(Out("white.png"));
+            Bitmap text = Ui.Read(Out("white.png"));
             var inked = Enumerable.Range(0, 30).SelectMany(x => Enumerable.Range(0, 20).Select(y => text.GetPixel(x, y))).Where(c => c.G < 250).ToList();
             Assert.NotEmpty(inked);
             Assert.All(inked, c => Assert.InRange(c.G, 90, 120));

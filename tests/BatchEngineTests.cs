@@ -30,16 +30,12 @@ namespace Tests
             return new List<string> { a, b };
         }
 
-        Bitmap Result(string name)
-        {
-            using (var image = Image.FromFile(Path.Combine(output, name)))
-                return new Bitmap(image);
-        }
+        Bitmap Result(string name) => Ui.Read(Path.Combine(output, name));
 
-        int Run(System.Action<xImgInterface> add, xImgInterface.FILE_TYPE type = xImgInterface.FILE_TYPE.PNG, string watermark = null, string text = null)
+        int Run(System.Action<xImgInterface> add, xImgInterface.FILE_TYPE type = xImgInterface.FILE_TYPE.PNG)
         {
             var engine = new xImgInterface();
-            engine.PushFileList(type, TwoFiles(), output, true, false, watermark, text);
+            engine.PushFileList(type, TwoFiles(), output, true, false, null, null);
             add(engine);
             return engine.DoImageModification();
         }

@@ -51,12 +51,6 @@ namespace Tests
             return output;
         }
 
-        static Bitmap Read(string path)
-        {
-            using (var image = new Bitmap(path))
-                return new Bitmap(image);
-        }
-
         string RunOne(int operation, params Action<Form>[] answers)
         {
             var wnd = Window();
@@ -69,28 +63,28 @@ namespace Tests
         public void EachOperationRunsOnTheFolderAndSavesInTheSourceFormat()
         {
             string resized = RunOne(0, Ui.Typing(Half, "2"));
-            Assert.Equal(new Size(20, 40), Read(Path.Combine(resized, "a.png")).Size);
+            Assert.Equal(new Size(20, 40), Ui.Read(Path.Combine(resized, "a.png")).Size);
             using (var bmp = new Bitmap(Path.Combine(resized, "b.bmp")))
                 Assert.Equal(ImageFormat.Bmp.Guid, bmp.RawFormat.Guid);
 
             string trimmed = RunOne(1, Ui.Typing("5", "5", "2", "3"));
-            Bitmap t = Read(Path.Combine(trimmed, "b.bmp"));
+            Bitmap t = Ui.Read(Path.Combine(trimmed, "b.bmp"));
             Assert.Equal(new Size(30, 15), t.Size);
             Assert.Equal(Ui.Pattern(40, 20).GetPixel(5, 2), t.GetPixel(0, 0));
 
             string cut = RunOne(2, Ui.Typing(0.25f.ToString()));
-            Assert.Equal(new Size(10, 20), Read(Path.Combine(cut, "a_1.png")).Size);
-            Assert.Equal(Ui.Pattern(40, 20).GetPixel(10, 3), Read(Path.Combine(cut, "a_2.png")).GetPixel(0, 3));
+            Assert.Equal(new Size(10, 20), Ui.Read(Path.Combine(cut, "a_1.png")).Size);
+            Assert.Equal(Ui.Pattern(40, 20).GetPixel(10, 3), Ui.Read(Path.Combine(cut, "a_2.png")).GetPixel(0, 3));
             Assert.Equal(4, Directory.GetFiles(cut).Length);
 
             string toSize = RunOne(3, Ui.Typing("10", "5"));
-            Assert.Equal(new Size(10, 5), Read(Path.Combine(toSize, "a.png")).Size);
+            Assert.Equal(new Size(10, 5), Ui.Read(Path.Combine(toSize, "a.png")).Size);
 
             var wnd = Window();
             var messages = Add(wnd, 4);
             Assert.Contains(messages, m => m.Contains("не имеет настраиваемых параметров"));
             Assert.Single(Chosen(wnd).Items);
-            Color grey = Read(Path.Combine(Run(wnd), "a.png")).GetPixel(3, 2);
+            Color grey = Ui.Read(Path.Combine(Run(wnd), "a.png")).GetPixel(3, 2);
             Assert.True(grey.R == grey.G && grey.G == grey.B);
         }
 
@@ -103,8 +97,8 @@ namespace Tests
             Assert.Equal(new[] { "изменить размер, используя масштаб Х=" + Half + ", Y=" + Half, "разрезать вертикальной линией" },
                 Chosen(wnd).Items.Cast<object>().Select(o => o.ToString()));
             string output = Run(wnd);
-            Assert.Equal(new Size(10, 10), Read(Path.Combine(output, "b_1.bmp")).Size);
-            Assert.Equal(new Size(10, 10), Read(Path.Combine(output, "a_2.png")).Size);
+            Assert.Equal(new Size(10, 10), Ui.Read(Path.Combine(output, "b_1.bmp")).Size);
+            Assert.Equal(new Size(10, 10), Ui.Read(Path.Combine(output, "a_2.png")).Size);
 
             Chosen(wnd).SelectedIndex = 0;
             Ui.Click(wnd, "bRemove_Click");

@@ -105,6 +105,13 @@ namespace Tests
             return dir;
         }
 
+        /// <summary>The image in the file, as a bitmap that leaves the file free.</summary>
+        public static Bitmap Read(string path)
+        {
+            using (var image = new Bitmap(path))
+                return new Bitmap(image);
+        }
+
         /// <summary>A bitmap of one colour, saved as a PNG at path.</summary>
         public static string Solid(string path, int w, int h, Color colour)
         {
