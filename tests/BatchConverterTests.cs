@@ -76,6 +76,10 @@ namespace Tests
             Ui.Call(splitter, "ControlPanel_Panel1_MouseMove", inner.Panel1, new MouseEventArgs(MouseButtons.Left, 0, -38, 50, 0));
             Ui.Call(splitter, "ControlPanel_Panel1_MouseUp", inner.Panel1, new MouseEventArgs(MouseButtons.Left, 1, -38, 50, 0));
             Assert.Equal(before - 40, splitter.SplitterDistance);
+
+            splitter.Orientation = Orientation.Horizontal;
+            button.PerformClick();
+            Assert.True(button.Image.Width > button.Image.Height);
         }
 
         ImageEditorDlg Run(Action<ImageEditorDlg> settings, string[] entries = null)
@@ -152,6 +156,14 @@ namespace Tests
             Assert.NotEmpty(inked);
             Assert.All(inked, c => Assert.InRange(c.G, 90, 120));
             Assert.All(inked, c => Assert.Equal(255, c.R));
+
+            WMPosController restored = Ui.Get<WMPosController>(Dialog(), "WMPos");
+            restored.iLeft = 50;
+            restored.iTop = 50;
+            Ui.Call(restored, "WMPosController_MouseDown", restored, new MouseEventArgs(MouseButtons.Left, 1, restored.Width / 2 + 5, restored.Height / 2 + 5, 0));
+            Ui.Call(restored, "WMPosController_MouseMove", restored, new MouseEventArgs(MouseButtons.Left, 0, restored.Width * 3 / 4 + 5, restored.Height / 2 + 5, 0));
+            Assert.Equal(75, restored.iLeft);
+            Assert.Equal(50, restored.iTop);
         }
 
         [Fact]

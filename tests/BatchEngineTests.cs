@@ -4,6 +4,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using ImageEditor;
+using ImageEditor.PropCategory;
 using Xunit;
 
 namespace Tests
@@ -49,6 +50,7 @@ namespace Tests
                 Assert.Equal("GIF8", new string(System.Text.Encoding.ASCII.GetChars(File.ReadAllBytes(Path.Combine(output, name)), 0, 4)));
                 Assert.Equal(new Size(40, 20), Result(name).Size);
             }
+            Assert.Equal("a.GIF", utility.PtrToString(utility.StringToPtr("a.GIF")));
         }
 
         [Fact]

@@ -295,17 +295,18 @@ namespace ImageEditor
                         if (item.Key == utility.EVENT_TYPE.SPLITTER_BT_CLICK.ToString()) {
                             if ((bool)item.Value) {//collapse
                                 // RIGHT and BUTTOM keep the strip visible by pushing the outer
-                                // splitter out by Panel2's size. That size must be read before
-                                // Panel2 is collapsed. LEFT and TOP hide MainPanel.Panel1, and the
-                                // strip inside MainPanel.Panel2 still shows.
+                                // splitter out by Panel2's size, as far as MainPanel's Panel2MinSize
+                                // allows. That size must be read before Panel2 is collapsed. LEFT
+                                // and TOP hide MainPanel.Panel1, and the strip inside
+                                // MainPanel.Panel2 still shows.
                                 if (m_CollapseToward == Toword.RIGHT
                                     || m_CollapseToward == Toword.BUTTOM) {
                                     iHistoryDistance = MainPanel.SplitterDistance;
                                     if (m_CollapseToward == Toword.RIGHT) {
-                                        MainPanel.SplitterDistance += ControlPanel.Panel2.Width;
+                                        MainPanel.SplitterDistance = Math.Min(MainPanel.SplitterDistance + ControlPanel.Panel2.Width, MainPanel.Width - MainPanel.Panel2MinSize - MainPanel.SplitterWidth);
                                     }
                                     else {
-                                        MainPanel.SplitterDistance += ControlPanel.Panel2.Height;
+                                        MainPanel.SplitterDistance = Math.Min(MainPanel.SplitterDistance + ControlPanel.Panel2.Height, MainPanel.Height - MainPanel.Panel2MinSize - MainPanel.SplitterWidth);
                                     }
                                     ControlPanel.Panel2Collapsed = true;
                                 }

@@ -52,7 +52,7 @@ namespace ImageEditor
         }
         
         /// <summary>
-        /// Images are reloaded only when the orientation actually changes, and the current
+        /// Both images are reloaded only when the orientation actually changes, and the current
         /// collapsed state is kept.
         /// </summary>
         public Orientation Orientation {
@@ -62,7 +62,9 @@ namespace ImageEditor
             set {
                 if (value != m_Orientation) {
                     m_Orientation = value;
-                    ChangeImag(m_bCollaps, true);
+                    bool bCollaps = m_bCollaps;
+                    ChangeImag(!bCollaps, true);
+                    ChangeImag(bCollaps, true);
                 }
                 else {
                     m_Orientation = value;
@@ -147,7 +149,7 @@ namespace ImageEditor
 
         /// <summary>
         /// Records the state and shows the matching image. The image is loaded only when it is
-        /// missing or when bReload is set.
+        /// missing or when bReload is set, and a reload disposes the image it replaces.
         /// </summary>
         public void ChangeImag(bool bCollapes, bool bReload)
         {
@@ -155,6 +157,9 @@ namespace ImageEditor
                 m_bCollaps = bCollapes;
                 if (bCollapes) {
                     if (m_collapsImg == null || bReload) {
+                        if (m_collapsImg != null) {
+                            m_collapsImg.Dispose();
+                        }
                         if (m_Orientation == Orientation.Vertical) {
                             if (toward == Toword.RIGHT) {
                                 m_collapsImg = Properties.Resources.Showed;
@@ -178,6 +183,9 @@ namespace ImageEditor
                 }
                 else {
                     if (m_ShowImg == null || bReload) {
+                        if (m_ShowImg != null) {
+                            m_ShowImg.Dispose();
+                        }
                         if (m_Orientation == Orientation.Vertical) {
                             if (toward == Toword.RIGHT) {
                                 m_ShowImg = Properties.Resources.Collapsed;

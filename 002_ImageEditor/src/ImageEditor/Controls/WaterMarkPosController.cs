@@ -13,8 +13,8 @@ namespace ImageEditor.Controls
     {
         #region Private members
         /// <summary>
-        /// After a drag this holds the marker's top-left as whole percentages of the control size.
-        /// The iTop and iLeft setters store their value here and in the rectangle unchanged.
+        /// The marker's top-left as whole percentages of the control size, from a drag or from the
+        /// iTop and iLeft setters, which also place the rectangle at that share of the size.
         /// </summary>
         private Point m_TopLeft = Point.Empty;
         /// <summary>
@@ -81,7 +81,7 @@ namespace ImageEditor.Controls
             set
             {
                 this.m_TopLeft.Y = value;
-                this.m_rectShape.Y = value;
+                this.m_rectShape.Y = ( int )( value * 1.0 / 100 * this.Height);
                 this.Refresh();
             }
             get
@@ -94,7 +94,7 @@ namespace ImageEditor.Controls
             set
             {
                 this.m_TopLeft.X = value;
-                this.m_rectShape.X = value;
+                this.m_rectShape.X = ( int )( value * 1.0 / 100 * this.Width);
                 this.Refresh();
             }
             get

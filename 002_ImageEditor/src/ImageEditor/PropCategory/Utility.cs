@@ -32,16 +32,17 @@ namespace ImageEditor.PropCategory
         public static string GetPathByDialog(IWin32Window owner)
         {
             //  回传文件夹路径
-            FolderBrowserDialog dialog = new FolderBrowserDialog();
-
-            // Returns null when the dialog is cancelled.
-            if (dialog.ShowDialog(owner) == DialogResult.OK)
+            using (FolderBrowserDialog dialog = new FolderBrowserDialog())
             {
-                return dialog.SelectedPath;
-            }
-            else
-            {
-                return null;
+                // Returns null when the dialog is cancelled.
+                if (dialog.ShowDialog(owner) == DialogResult.OK)
+                {
+                    return dialog.SelectedPath;
+                }
+                else
+                {
+                    return null;
+                }
             }
         }
         public static string OpenDialogFileName(IWin32Window owner)
@@ -105,7 +106,7 @@ namespace ImageEditor.PropCategory
         }
         public static string PtrToString(IntPtr value)
         {
-            return Marshal.PtrToStringAnsi(value);
+            return Marshal.PtrToStringBSTR(value);
         }
 
         public static string GetSkinPath(string fileName)
