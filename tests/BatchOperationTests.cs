@@ -71,6 +71,9 @@ namespace Tests
             Bitmap t = Ui.Read(Path.Combine(trimmed, "b.bmp"));
             Assert.Equal(new Size(30, 15), t.Size);
             Assert.Equal(Ui.Pattern(40, 20).GetPixel(5, 2), t.GetPixel(0, 0));
+            t = Ui.Read(Path.Combine(RunOne(1, Ui.Typing("25", "20", "2", "3")), "a.png"));
+            Assert.Equal(new Size(40, 15), t.Size);
+            Assert.Equal(Ui.Pattern(40, 20).GetPixel(0, 2), t.GetPixel(0, 0));
 
             string cut = RunOne(2, Ui.Typing(0.25f.ToString()));
             Assert.Equal(new Size(10, 20), Ui.Read(Path.Combine(cut, "a_1.png")).Size);

@@ -255,6 +255,13 @@ namespace Tests
             Click("miRestoreAction_Click");
             Assert.Equal(Argb(Color.Black), Argb(At(23, 2)));
             Assert.True(form.tbbReturn.Enabled);
+
+            var part = new SaverEntry(Image, new PointF(28, 8), new PointF(20, 0));
+            Assert.Equal(new Size(8, 8), part.image.Size);
+            Assert.Equal(Argb(Color.Black), Argb(((Bitmap)part.image).GetPixel(3, 2)));
+            Click("miSelectAll_Click");
+            Click("miCrop_Click");
+            Assert.Equal(new Size(30, 30), Image.Size);
         }
 
         [Fact]

@@ -116,6 +116,7 @@ namespace ImageEditor
         {
             wndResizeBatchOperation wnd = new wndResizeBatchOperation(this);
             wnd.ShowDialog(base_wnd);
+            wnd.Dispose();
             if (wnd.operation == null) return null;
             return wnd.operation;
         }
@@ -129,9 +130,9 @@ namespace ImageEditor
         public int bottom;
 
         /// <summary>
-        /// If the margins would leave no width, or no height, that side keeps its full size. For
-        /// example, on a 100-pixel-wide image, margins of 60 and 50 keep all 100 columns but still
-        /// start at column 60.
+        /// If the margins would leave no width, or no height, that side keeps its full size from its
+        /// start. For example, on a 100-pixel-wide image, margins of 60 and 50 keep all 100 columns
+        /// from column 0.
         /// </summary>
         public override Bitmap[] Perform(Bitmap input)
         {
@@ -141,8 +142,8 @@ namespace ImageEditor
             if (w <= 0) w = input.Width;
             int h = input.Height - top -  bottom;
             if (h <= 0) h = input.Height;
-            int px = left;
-            int py = top;
+            int px = w == input.Width ? 0 : left;
+            int py = h == input.Height ? 0 : top;
             Bitmap retval = new Bitmap(w, h);
             ImageAPI.CopyRectangle(retval, input, new Point(0,0), new Point(px, py), w, h);
             Bitmap []ret = new Bitmap[1];
@@ -164,6 +165,7 @@ namespace ImageEditor
         {
             wndTrimBatchOperation wnd = new wndTrimBatchOperation(this);
             wnd.ShowDialog(base_wnd);
+            wnd.Dispose();
             if (wnd.oper == null)
                 return null;
             return wnd.oper;
@@ -232,6 +234,7 @@ namespace ImageEditor
         {
             wndBatchCutOperation wnd = new wndBatchCutOperation(this);
             wnd.ShowDialog(base_wnd);
+            wnd.Dispose();
             if (wnd.operation == null)
                 return null;
             return wnd.operation;
@@ -269,6 +272,7 @@ namespace ImageEditor
         {
             dlgImageSize dlg = new dlgImageSize(new_w, new_h);
             dlg.ShowDialog(base_wnd);
+            dlg.Dispose();
             if (dlg.DialogResult != DialogResult.OK)
             {
                 return null;

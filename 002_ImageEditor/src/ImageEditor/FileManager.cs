@@ -11,7 +11,8 @@ namespace ImageEditor
     {
         /// <summary>
         /// Each extension is searched separately, so the list is grouped by extension in this order
-        /// rather than sorted across the folder.
+        /// rather than sorted across the folder. A search for a three-letter extension also finds
+        /// the four-letter one that starts with it, so each name is kept only under its own.
         /// </summary>
         static public string[] extensions = new string[]
             {".bmp", ".jpg", ".jpeg", ".jpe", ".gif", ".png", ".tif", ".tiff", ".dib" };
@@ -60,7 +61,8 @@ namespace ImageEditor
                 filenames = Directory.GetFiles(path, searchstr);
                 for (int j = 0; j < filenames.Length; j++)
                 {
-                    output.Add(filenames[j]);
+                    if (String.Compare(Path.GetExtension(filenames[j]), extensions[i], true) == 0)
+                        output.Add(filenames[j]);
                 }
             }
             CurrentDirectory = path;

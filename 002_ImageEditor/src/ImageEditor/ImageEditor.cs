@@ -152,8 +152,6 @@ namespace ImageEditor
 		public static void DrawBitmap( Graphics g, RectangleF ClipRect )
 		{
 			Rectangle selection=new Rectangle();
-			Pen p = new Pen(Color.Black);
-			p.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
 			if ( !IsLoaded ) return;
 			if ( image == null ) return;
 	
@@ -166,6 +164,8 @@ namespace ImageEditor
 				// Rectangle.FromLTRB needs left <= right and top <= bottom, but the user may drag
 				// in any direction.
 				CorrectSelection(ref p1, ref p2);
+				Pen p = new Pen(Color.Black);
+				p.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
 				
 				selection = Rectangle.FromLTRB((int)p1.X, (int)p1.Y, (int)p2.X, (int)p2.Y);
 				// The white solid pass under the black dashed pass keeps the outline visible on
@@ -271,7 +271,8 @@ namespace ImageEditor
 		{
 			if ( !IsLoaded ) return;
 			SelectionStart = new PointF(0,0);
-			SelectionEnd = new PointF( image.Width-1, image.Height-1 );
+			// The end corner is exclusive (see CropImage), so it lies one past the last pixel.
+			SelectionEnd = new PointF( image.Width, image.Height );
 			IsSelectedEnd = true;
 			IsSelectedStart = true;
 		}
@@ -453,7 +454,7 @@ namespace ImageEditor
 			Bitmap img = null;
 			if ( !IsLoaded ) return;
 			if ( !Clipboard.ContainsImage() ) return;
-			img = new Bitmap( Clipboard.GetImage() );
+			using ( Image clip = Clipboard.GetImage() ) img = new Bitmap( clip );
 			// Clipboard bitmap dimensions
 			int width = img.Width;
 			int height = img.Height;
@@ -922,6 +923,7 @@ namespace ImageEditor
 			}
 
 			resultbits.Destroy();
+			bitmaptemp.Dispose();
 			return bitmap;
 		}
 

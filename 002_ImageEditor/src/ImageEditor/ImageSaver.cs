@@ -34,13 +34,12 @@ namespace ImageEditor
         {
             ImageEditor.CorrectSelection(ref p1, ref p2);
             type = EntryType.PARTIAL_COPY;
-            // The RectangleF here is built from two corners passed in as width and height. Its
-            // size is therefore p2's coordinates themselves, not the distance between the two
-            // points.
-            rect = new RectangleF(p1.X, p1.Y, p2.X, p2.Y);
+            // The size is the distance between the two corners, and the selected area of img is
+            // copied unscaled into the new bitmap.
+            rect = new RectangleF(p1.X, p1.Y, p2.X - p1.X, p2.Y - p1.Y);
             image = new Bitmap((int)rect.Width, (int)rect.Height);
             Graphics g = Graphics.FromImage(image);
-            g.DrawImage(img, rect);
+            g.DrawImage(img, new RectangleF(0, 0, rect.Width, rect.Height), rect, GraphicsUnit.Pixel);
             g.Dispose();
         }            
     }
@@ -64,8 +63,10 @@ namespace ImageEditor
             images.Add(se);
             if (images.Count > MaxCount)
             {
+                images[0].image.Dispose();
                 images.RemoveAt(0);  // удаляем первый элемент - самый старый
             }
+            foreach (SaverEntry old in images2) old.image.Dispose();
             images2.Clear();  // новое действие - очищаем список для возврата
             f.miCancelAction.Enabled = true;
             f.tbbCancelAction.Enabled = true;
@@ -137,6 +138,8 @@ namespace ImageEditor
 
         public static void Clear()
         {
+            foreach (SaverEntry old in images) old.image.Dispose();
+            foreach (SaverEntry old in images2) old.image.Dispose();
             images.Clear();
             images2.Clear();
             f.miRestoreAction.Enabled = false;
