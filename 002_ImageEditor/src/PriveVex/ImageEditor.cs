@@ -351,6 +351,7 @@ namespace PriveVex
                         SelectImage = new Bitmap(this.SelectRect.Width, this.SelectRect.Height);
                         Graphics gp = Graphics.FromImage(SelectImage);
                         gp.DrawImage(this.Image, new Rectangle(0, 0, this.SelectRect.Width, this.SelectRect.Height), this.SelectRect, GraphicsUnit.Pixel);
+                        gp.Dispose();
                     }
                     catch (Exception ex)
                     {
@@ -623,10 +624,11 @@ namespace PriveVex
             }
 
             // The parent's client area is intersected with the control's bounds in parent
-            // coordinates, and the result is used as the invalidation rectangle.
+            // coordinates, and the result is moved into client coordinates for the invalidation.
             Rectangle RefeshRect = new Rectangle(0, 0, this.Parent.Width, this.Parent.Height);
             Rectangle ControlRect = new Rectangle(this.Left, this.Top, this.Width, this.Height);
             RefeshRect.Intersect(ControlRect);
+            RefeshRect.Offset(-this.Left, -this.Top);
             this.Invalidate(RefeshRect);
         }
 
@@ -647,7 +649,7 @@ namespace PriveVex
                 Matrix RotateMatrix = new Matrix();
 
                 //调整
-                m_RotateAngle += (int)Math.Round((decimal)((m_EndPoint.X - m_StartPoint.X) / 3));
+                m_RotateAngle += (m_EndPoint.X - m_StartPoint.X) / 3f;
                 m_StartPoint = m_EndPoint;
                 RotateMatrix.RotateAt(m_RotateAngle, RotateCenter, MatrixOrder.Append);
 
@@ -682,6 +684,7 @@ namespace PriveVex
 
                 gp.ScaleTransform(x, y);
                 gp.DrawImage(LastImage, 0, 0, LastImage.Width, LastImage.Height);
+                gp.Dispose();
                 this.Invalidate();
             }
             catch (Exception ex)
@@ -718,7 +721,9 @@ namespace PriveVex
                         DrawRect = e.ClipRectangle;
                         DrawRect.Intersect(m_SelectRect);
                         e.Graphics.SetClip(DrawRect);
-                        e.Graphics.DrawRectangle(m_DrawSelectRectSidePen, m_SelectRect);
+                        // As with DrawArc below, the width and height are reduced by 1, so the right
+                        // and bottom sides fall inside m_SelectRect and its clip.
+                        e.Graphics.DrawRectangle(m_DrawSelectRectSidePen, m_SelectRect.X, m_SelectRect.Y, m_SelectRect.Width - 1, m_SelectRect.Height - 1);
                     }
                     break;
                 case PaintAction.Rotate:
@@ -741,6 +746,7 @@ namespace PriveVex
                         NewRect.Height = m_LastArcRect.Height - 1;
                         e.Graphics.DrawArc(p, NewRect, 0, 360);
                     }
+                    p.Dispose();
                     break;
             }
         }
@@ -836,6 +842,7 @@ namespace PriveVex
                     // moves.
                     Rectangle ArcRect = new Rectangle((int)System.Math.Round((double)((float)(this.m_EndPoint.X - m_DrawPen.Width / 2f))), (int)System.Math.Round((double)((float)(this.m_EndPoint.Y - m_DrawPen.Width / 2f))), (int)System.Math.Round((decimal)m_DrawPen.Width), (int)System.Math.Round((decimal)m_DrawPen.Width));
                     gp.FillEllipse(m_DrawPen.Brush, ArcRect);
+                    gp.Dispose();
                     this.Invalidate(ArcRect);
                     break;
             }
@@ -900,6 +907,7 @@ namespace PriveVex
                         gp.DrawLine(m_DrawPen, this.m_StartPoint.X, this.m_StartPoint.Y, this.m_EndPoint.X, this.m_EndPoint.Y);
                         Rectangle rectangle = new Rectangle(this.m_EndPoint.X - (int)System.Math.Round((double)(m_DrawPen.Width / 2f)), this.m_EndPoint.Y - (int)System.Math.Round((double)(m_DrawPen.Width / 2f)), (int)System.Math.Round((decimal)m_DrawPen.Width), (int)System.Math.Round((decimal)m_DrawPen.Width));
                         gp.FillEllipse(m_DrawPen.Brush, rectangle);
+                        gp.Dispose();
                         path.AddRectangle(rectangle);
 
                         // Advancing the start point makes each move draw only the segment from the
@@ -953,6 +961,7 @@ namespace PriveVex
         /// </summary>
         protected override void OnMouseLeave(EventArgs e)
         {
+            base.OnMouseLeave(e);
             switch (m_CurrentAction)
             {
                 case PaintAction.Pen:
