@@ -21,6 +21,13 @@ namespace Tests
             return w;
         }
 
+        /// <summary>An answer that types the path into a file dialog's name box and presses Open or Save.</summary>
+        static Action<Form> Choosing(string path) => f =>
+        {
+            f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+            f.Controls.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
+        };
+
         static Bitmap Shown(ImageEditorWindow w) => (Bitmap)Ui.Get<PictureBox>(w, "ImageDisplayBox").Image;
 
         static void Apply(ImageEditorWindow w, string tab)
@@ -42,6 +49,8 @@ namespace Tests
             Assert.Equal(new Size(5, 4), gif.Size);
             Bitmap ubi = Shown(Open(Path.Combine(dir, "a.ubi")));
             Assert.Equal(pattern.GetPixel(3, 2), ubi.GetPixel(3, 2));
+            File.Copy(Path.Combine(dir, "a.ubi"), Path.Combine(dir, "b.UBI"));
+            Assert.Equal(pattern.GetPixel(3, 2), Shown(Open(Path.Combine(dir, "b.UBI"))).GetPixel(3, 2));
         }
 
         [Fact]
@@ -112,6 +121,20 @@ namespace Tests
             Ui.Click(w, "SaveFileMenuOption_Click");
             using (var saved = new Bitmap(png2))
                 Assert.Equal(inverted.GetPixel(5, 2), saved.GetPixel(5, 2));
+
+            string bmp = Path.Combine(dir, "d.bmp");
+            Ui.Set(w, "OpenImagePath", bmp);
+            Ui.Click(w, "SaveFileMenuOption_Click");
+            string gif = Path.Combine(dir, "e.gif");
+            Ui.Dismissing(() => Ui.Click(w, "SaveAsMenu_Click"), Choosing(gif));
+            Assert.EndsWith("(" + gif + ")", w.Text);
+            using (var saved = new Bitmap(bmp))
+            {
+                Assert.Equal(ImageFormat.Bmp.Guid, saved.RawFormat.Guid);
+                Assert.Equal(inverted.GetPixel(5, 2), saved.GetPixel(5, 2));
+            }
+            using (var saved = new Bitmap(gif))
+                Assert.Equal(ImageFormat.Gif.Guid, saved.RawFormat.Guid);
         }
 
         [Fact]
@@ -130,6 +153,9 @@ namespace Tests
             Assert.Single(messages);
             Assert.Contains("InvalidImageException", messages[0]);
             Assert.Same(before, Shown(w));
+            messages = Ui.Dismissing(() => Ui.Click(w, "openToolStripMenuItem_Click"), Choosing(bad));
+            Assert.Contains("InvalidImageException", messages[1]);
+            Assert.EndsWith("(" + png + ")", w.Text);
             Apply(w, "Invert");
             Assert.NotSame(before, Shown(w));
         }

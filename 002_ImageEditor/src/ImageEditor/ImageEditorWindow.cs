@@ -53,9 +53,8 @@ namespace ImageEditor
 
             if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
-                OpenImagePath = openFileDialog.FileName;
-
-                LoadImage(OpenImagePath);
+                // LoadImage takes the new path only once the file has loaded.
+                LoadImage(openFileDialog.FileName);
 
                 Saved = true;
             }
@@ -90,7 +89,7 @@ namespace ImageEditor
             }
 
 
-            if (Path.GetExtension(OpenImagePath) == ".ubi")
+            if (Path.GetExtension(OpenImagePath).ToLowerInvariant() == ".ubi")
             {
                 try
                 {
@@ -99,11 +98,12 @@ namespace ImageEditor
                 catch (Exception ex)
                 {
                     MessageBox.Show($"Error when saving image to file ({OpenImagePath}).\nException : {ex}", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
                 }
             }
             else
             {
-                ImageDisplayBox.Image.Save(OpenImagePath);
+                ImageDisplayBox.Image.Save(OpenImagePath, FormatOf(OpenImagePath));
             }
 
             Saved = true;
@@ -194,17 +194,17 @@ namespace ImageEditor
             // Marked saved before loading, so the title loses its '*' even if the load fails.
             Saved = true;
 
-            if (Path.GetExtension(filename) == ".ubi")
+            if (Path.GetExtension(filename).ToLowerInvariant() == ".ubi")
             {
                 try
                 {
-                    // If this throws, CurrentImage keeps the previous image and the display below
-                    // shows that image again.
+                    // If this throws, the previous image and its path stay as they are.
                     CurrentImage = UBIImageFormat.UBI.LoadImageFromFile(filename).Bitmap;
                 }
                 catch (Exception ex)
                 {
                     MessageBox.Show($"Error when opening file ({filename})\nException : {ex}", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
                 }
             }
             else
@@ -217,7 +217,19 @@ namespace ImageEditor
             }
 
             ImageDisplayBox.Image = CurrentImage;
+            OpenImagePath = filename;
         }
+
+        /// <summary>
+        /// The format that a file name's extension names; PNG for any other extension.
+        /// </summary>
+        private static ImageFormat FormatOf(string path) => Path.GetExtension(path).ToLowerInvariant() switch
+        {
+            ".jpg" or ".jpeg" => ImageFormat.Jpeg,
+            ".bmp" => ImageFormat.Bmp,
+            ".gif" => ImageFormat.Gif,
+            _ => ImageFormat.Png
+        };
 
         private void UpdateWindowTitle()
         {
@@ -250,25 +262,25 @@ namespace ImageEditor
 
             if (saveFileDialog.ShowDialog() != DialogResult.OK) return;
 
-            // The path is switched before writing, so later plain Saves go to the new file.
-            OpenImagePath = saveFileDialog.FileName;
-
-            if (Path.GetExtension(OpenImagePath) == ".ubi")
+            if (Path.GetExtension(saveFileDialog.FileName).ToLowerInvariant() == ".ubi")
             {
                 try
                 {
-                    UBIImageFormat.UBI.SaveImageToFile(OpenImagePath, UBIImageFormat.UBI.ImageToUBIImage(ImageDisplayBox.Image));
+                    UBIImageFormat.UBI.SaveImageToFile(saveFileDialog.FileName, UBIImageFormat.UBI.ImageToUBIImage(ImageDisplayBox.Image));
                 }
                 catch (Exception ex)
                 {
-                    MessageBox.Show($"Error when saving image to file ({OpenImagePath}).\nException : {ex}", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show($"Error when saving image to file ({saveFileDialog.FileName}).\nException : {ex}", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
                 }
             }
             else
             {
-                ImageDisplayBox.Image.Save(OpenImagePath);
+                ImageDisplayBox.Image.Save(saveFileDialog.FileName, FormatOf(saveFileDialog.FileName));
             }
 
+            // The path is switched once the file is written, so later plain Saves go to the new file.
+            OpenImagePath = saveFileDialog.FileName;
             Saved = true;
         }
     }

@@ -13,7 +13,8 @@ namespace UBIImageFormat {
         public const int Signature = 0x5542490A; // UBI\n
 
         public static UBIImage ImageToUBIImage(Image image) {
-            return BitmapToUBIImage(new Bitmap(image));
+            using (Bitmap bitmap = new Bitmap(image))
+                return BitmapToUBIImage(bitmap);
         }
 
         public static UBIImage BitmapToUBIImage(Bitmap bitmap) {

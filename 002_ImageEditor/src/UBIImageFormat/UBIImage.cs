@@ -94,9 +94,10 @@ namespace UBIImageFormat {
                 }
             }
             Pixels = newpixels;
-            // A Bitmap cannot have a zero dimension, so the bitmap is rebuilt only when both sizes
-            // are positive.
+            // A Bitmap cannot have a zero dimension, so the bitmap is rebuilt, and the old one
+            // disposed, only when both sizes are positive.
             if (width > 0 && height > 0) {
+                bitmap.Dispose();
                 bitmap = new Bitmap(Width, Height);
                 UpdateBitmap();
             }
