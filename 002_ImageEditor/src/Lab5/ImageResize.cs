@@ -49,16 +49,14 @@ namespace Lab5
             int dheight = (int)(scale * src.Height);
 
             Bitmap dest = new Bitmap(dwidth, dheight);
-            // Stretching the source by 4 pixels in each direction keeps the neighbours i1 + 1 and
-            // j1 + 1 within bounds at the right and bottom edges. i1 and j1 are still computed
-            // from the original dimensions.
+            // Extending the source by 4 pixels in each direction keeps the neighbours i1 + 1 and
+            // j1 + 1 within bounds at the right and bottom edges. The original pixels keep their
+            // coordinates, so i1 and j1 are computed from the original dimensions.
             src = Scl(src);
 
-            // The loops stop one short of Width and Height, so the last column and row are never
-            // written.
-            for (int i = 0; i < dest.Width - 1; i++)
+            for (int i = 0; i < dest.Width; i++)
             {
-                for (int j = 0; j < dest.Height - 1; j++)
+                for (int j = 0; j < dest.Height; j++)
                 {
                     double x = (i / scale);
                     double y = (j / scale);
@@ -98,6 +96,7 @@ namespace Lab5
                     dest.SetPixel(i, j, outColor);
                 }
             }
+            src.Dispose();
             return dest;
         }
 
@@ -120,9 +119,9 @@ namespace Lab5
             DirectBitmap directSrc = new DirectBitmap(src);
             // Same algorithm as Bilinear, but i walks rows and j walks columns, and pixels go
             // through DirectBitmap instead of GetPixel and SetPixel.
-            for (int i = 0; i < dest.Height - 1; i++)
+            for (int i = 0; i < dest.Height; i++)
             {
-                for (int j = 0; j < dest.Width - 1; j++)
+                for (int j = 0; j < dest.Width; j++)
                 {
                     double x = (j / scale);
                     double y = (i / scale);
@@ -163,8 +162,10 @@ namespace Lab5
                     dest.SetPixel(j, i, outColor);
                 }
             }
-            // Only directSrc is disposed here. dest stays alive because its Bitmap is returned.
+            // directSrc and the extended copy are disposed here. dest stays alive because its
+            // Bitmap is returned.
             directSrc.Dispose();
+            src.Dispose();
             return dest.Bitmap;
         }
 
@@ -190,8 +191,8 @@ namespace Lab5
         }
 
         /// <summary>
-        /// Returns a copy stretched to Width + 4 by Height + 4, so interpolation can read one pixel
-        /// past the original edge.
+        /// Returns a copy extended to Width + 4 by Height + 4, with every pixel at its own place and
+        /// the edges mirrored outward, so interpolation can read one pixel past the original edge.
         /// </summary>
         public static Bitmap Scl(Bitmap src)
         {
@@ -200,8 +201,11 @@ namespace Lab5
 
             Bitmap dest = new Bitmap(resultWidth, resultHeight);
             var gr = Graphics.FromImage(dest);
+            var attributes = new ImageAttributes();
+            attributes.SetWrapMode(WrapMode.TileFlipXY);
             gr.DrawImage(src, new Rectangle(0, 0, resultWidth, resultHeight),
-            new Rectangle(0, 0, src.Width, src.Height), GraphicsUnit.Pixel);
+            0, 0, resultWidth, resultHeight, GraphicsUnit.Pixel, attributes);
+            attributes.Dispose();
             gr.Dispose();
             return dest;
         }

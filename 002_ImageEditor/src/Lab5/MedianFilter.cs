@@ -45,7 +45,8 @@ namespace Lab5
             }
 
             // For a 3x3 window filterOffset is 1. Pixels within that distance of an edge are never
-            // visited, so they stay all-zero, which is transparent black.
+            // visited, so they keep the (greyed) source pixels copied here.
+            Array.Copy(pixelBuffer, resultBuffer, pixelBuffer.Length);
             int filterOffset = (matrixSize - 1) / 2;
             int calcOffset = 0;
 

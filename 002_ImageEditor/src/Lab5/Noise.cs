@@ -41,10 +41,12 @@ namespace Lab5
             // Two points are drawn per line, start and end, taken pairwise at indices i and i + 1.
             var randCords = GenerateRandomPoints(src.Width, src.Height, lineCount*2);
             var gr = Graphics.FromImage(src);
+            var pen = new Pen(color);
             for (int i = 0; i < lineCount * 2; i+=2)
             {
-                gr.DrawLine(new Pen(color), randCords[i], randCords[i + 1]);
+                gr.DrawLine(pen, randCords[i], randCords[i + 1]);
             }
+            pen.Dispose();
             gr.Dispose();
         }
 
@@ -55,13 +57,15 @@ namespace Lab5
             var randCords = GenerateRandomPoints(src.Width, src.Height, circleCount * 2);
             var rand = new Random();
             var gr = Graphics.FromImage(src);
+            var pen = new Pen(color);
             for (int i = 0; i < circleCount * 2; i += 2)
             {
                 // The diameter ranges from 32 to 127 pixels, since the upper bound of Next is
                 // exclusive.
                 var diameter = rand.Next(32, 128);
-                gr.DrawEllipse(new Pen(color), randCords[i].X, randCords[i].Y, diameter, diameter);
+                gr.DrawEllipse(pen, randCords[i].X, randCords[i].Y, diameter, diameter);
             }
+            pen.Dispose();
             gr.Dispose();
         }
     }
