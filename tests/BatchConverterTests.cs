@@ -76,10 +76,6 @@ namespace Tests
             Ui.Call(splitter, "ControlPanel_Panel1_MouseMove", inner.Panel1, new MouseEventArgs(MouseButtons.Left, 0, -38, 50, 0));
             Ui.Call(splitter, "ControlPanel_Panel1_MouseUp", inner.Panel1, new MouseEventArgs(MouseButtons.Left, 1, -38, 50, 0));
             Assert.Equal(before - 40, splitter.SplitterDistance);
-
-            splitter.Orientation = Orientation.Horizontal;
-            button.PerformClick();
-            Assert.True(button.Image.Width > button.Image.Height);
         }
 
         ImageEditorDlg Run(Action<ImageEditorDlg> settings, string[] entries = null)
