@@ -16,7 +16,6 @@ namespace Tests
         {
             var w = new ImageEditorWindow();
             w.CreateControl();
-            Ui.Set(w, "OpenImagePath", path);
             Ui.Call(w, "LoadImage", path);
             return w;
         }
