@@ -10,7 +10,7 @@ internal class Module1
   public static extern unsafe void* AllocateMemory(
     uint in0);
 
-  [System.Runtime.InteropServices.DllImport("main.dll", EntryPoint = "free", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+  [System.Runtime.InteropServices.DllImport("MSVCR120.dll", EntryPoint = "free", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
   [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
   [System.Security.SuppressUnmanagedCodeSecurity]
   public static extern unsafe void FreeMemory(
