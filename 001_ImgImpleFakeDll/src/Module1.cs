@@ -8,29 +8,29 @@ internal class Module1
   [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
   [System.Security.SuppressUnmanagedCodeSecurity]
   public static extern unsafe void* AllocateMemory(
-    uint in0);
+    uint size);
 
   [System.Runtime.InteropServices.DllImport("MSVCR120.dll", EntryPoint = "free", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
   [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
   [System.Security.SuppressUnmanagedCodeSecurity]
   public static extern unsafe void FreeMemory(
-    void* in0);
+    void* block);
 
   /// <summary>
-  /// ThisCall passes in0 as the native object pointer, so it must be a block already run through
+  /// ThisCall passes pThis as the native object pointer, so it must be a block already run through
   /// ImageMngrConstruct and not yet destroyed.
   /// </summary>
   [System.Runtime.InteropServices.DllImport("ImgProviderKern.dll", EntryPoint = "_Bt_CImageMngr_DoImageModification4Directory_gt_", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
   [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
   [System.Security.SuppressUnmanagedCodeSecurity]
   public static extern unsafe int ImageMngrDoImageModification4Directory(
-    CImageMngr* in0);
+    CImageMngr* pThis);
 
   [System.Runtime.InteropServices.DllImport("ImgProviderKern.dll", EntryPoint = "_Bt_CImageMngr_DoImageModification4Filelist_gt_", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
   [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
   [System.Security.SuppressUnmanagedCodeSecurity]
   public static extern unsafe int ImageMngrDoImageModification4Filelist(
-    CImageMngr* in0);
+    CImageMngr* pThis);
 
   /// <summary>
   /// Runs native teardown only. The block's memory stays allocated and is released afterwards
@@ -40,7 +40,7 @@ internal class Module1
   [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
   [System.Security.SuppressUnmanagedCodeSecurity]
   public static extern unsafe void ImageMngrDestroy(
-    CImageMngr* in0);
+    CImageMngr* pThis);
 
   /// <summary>
   /// Initializes the raw block in place and returns the object pointer that every other
@@ -50,7 +50,7 @@ internal class Module1
   [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
   [System.Security.SuppressUnmanagedCodeSecurity]
   public static extern unsafe CImageMngr* ImageMngrConstruct(
-    CImageMngr* in0);
+    CImageMngr* pThis);
 
   /// <summary>
   /// The three calls below copy the item into the native manager's own queue; string pointers in
@@ -60,22 +60,22 @@ internal class Module1
   [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
   [System.Security.SuppressUnmanagedCodeSecurity]
   public static extern unsafe void ImageMngrSetActionItem(
-    CImageMngr* in0,
-    ImgImpleFakeDll.IMG_METHOD_FAKE in1);
+    CImageMngr* pThis,
+    ImgImpleFakeDll.IMG_METHOD_FAKE method);
 
   [System.Runtime.InteropServices.DllImport("ImgProviderKern.dll", EntryPoint = "_Bt_CImageMngr_SetImageFile_gt_", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
   [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
   [System.Security.SuppressUnmanagedCodeSecurity]
   public static extern unsafe void ImageMngrSetImageFile(
-    CImageMngr* in0,
-    ImgImpleFakeDll.FILE_ITEM_INFO_FAKE in1);
+    CImageMngr* pThis,
+    ImgImpleFakeDll.FILE_ITEM_INFO_FAKE file);
 
   [System.Runtime.InteropServices.DllImport("ImgProviderKern.dll", EntryPoint = "_Bt_CImageMngr_SetCurDictinary_gt_", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
   [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
   [System.Security.SuppressUnmanagedCodeSecurity]
   public static extern unsafe void ImageMngrSetCurDictinary(
-    CImageMngr* in0,
-    ImgImpleFakeDll.DIRCTORY_FINO_FAKE in1);
+    CImageMngr* pThis,
+    ImgImpleFakeDll.DIRCTORY_FINO_FAKE directory);
 }
 
 /// <summary>
