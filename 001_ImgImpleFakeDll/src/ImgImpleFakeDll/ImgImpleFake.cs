@@ -205,16 +205,16 @@ namespace ImgImpleFakeDll
     public unsafe ImageMngr()
     {
       // If allocation returns null, no construction runs and m_pImpl stays null.
-      CImageMngr* voidPtr = (CImageMngr*) Module1.AllocateMemory(2172U);
+      CImageMngr* pBlock = (CImageMngr*) Module1.AllocateMemory(2172U);
       try
       {
-        this.m_pImpl = voidPtr == null ? null : Module1.ImageMngrConstruct(voidPtr);
+        this.m_pImpl = pBlock == null ? null : Module1.ImageMngrConstruct(pBlock);
       }
       catch
       {
         // Construction threw, so nothing else holds the block. Free it here to avoid leaking it,
         // then rethrow.
-        Module1.FreeMemory((void*) voidPtr);
+        Module1.FreeMemory(pBlock);
         throw;
       }
     }
@@ -225,7 +225,7 @@ namespace ImgImpleFakeDll
       if (pImpl == null)
         return;
       Module1.ImageMngrDestroy(pImpl);
-      Module1.FreeMemory((void*) pImpl);
+      Module1.FreeMemory(pImpl);
     }
 
     public unsafe void SetActionItem(IMG_METHOD_FAKE method)
@@ -260,7 +260,7 @@ namespace ImgImpleFakeDll
       return Module1.ImageMngrDoImageModification4Directory(this.m_pImpl);
     }
 
-    protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+    protected virtual unsafe void Dispose(bool disposing)
     {
       // Native release happens only when disposing is true. A call with false releases nothing.
       if (disposing)
@@ -270,7 +270,7 @@ namespace ImgImpleFakeDll
           return;
         // Teardown must run before FreeMemory, because it works on the still-allocated block.
         Module1.ImageMngrDestroy(pImpl);
-        Module1.FreeMemory((void*) pImpl);
+        Module1.FreeMemory(pImpl);
         // Clearing the field makes a repeated Dispose return at the null check instead of
         // destroying and freeing twice.
         this.m_pImpl = null;
@@ -280,7 +280,7 @@ namespace ImgImpleFakeDll
     public void Dispose()
     {
       this.Dispose(true);
-      GC.SuppressFinalize((object) this);
+      GC.SuppressFinalize(this);
     }
   }
 }

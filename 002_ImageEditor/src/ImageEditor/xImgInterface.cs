@@ -374,7 +374,7 @@ namespace ImageEditor
                // ToHfont creates a GDI font handle that is passed to the native side by pointer. A
                // null font throws here and is only logged.
                IntPtr fh = font.ToHfont();
-               method.hFont = (void *)fh.ToPointer();
+               method.hFont = fh.ToPointer();
                method.opacity = (float)(iAlpha * 1.0 / 100);
                PushMethod(ref method);
            }
