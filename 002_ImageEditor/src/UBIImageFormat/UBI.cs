@@ -83,7 +83,7 @@ namespace UBIImageFormat {
                 imageArray[i + 6] = (byte)((image.Height >> (8 * (1 - i))) & 0xff);
             }
             for (int i = 8; i < imageArray.Length; i++) {
-                int offset = (int) Math.Floor((decimal)((i - 8) / 4));
+                int offset = (i - 8) / 4;
                 ushort x = (ushort)(offset % image.Width);
                 ushort y = (ushort)(offset / image.Width);
                 Colour colour = image.GetPixel(x, y);
