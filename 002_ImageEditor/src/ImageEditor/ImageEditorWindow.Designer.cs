@@ -682,7 +682,7 @@ namespace ImageEditor
             MainMenuStrip = menuStrip1;
             Name = "ImageEditorWindow";
             Text = "ImageEditor";
-            Load += Form1_Load;
+            Load += ImageEditorWindow_Load;
             ((System.ComponentModel.ISupportInitialize)ImageDisplayBox).EndInit();
             FilterSelect.ResumeLayout(false);
             ToGreyscalePage.ResumeLayout(false);

@@ -29,7 +29,7 @@ namespace ImageEditor
         private bool saved = true;
 
         public ImageEditorWindow() => InitializeComponent();
-        private void Form1_Load(object sender, EventArgs e)
+        private void ImageEditorWindow_Load(object sender, EventArgs e)
         {
 
         }
