@@ -86,7 +86,7 @@ namespace ImageEditor
                            fileInfo.iSrcLen = strPath.Length;
                            // DEFALUT (0) means no conversion: the destination keeps the source
                            // file name and extension.
-                           if (type == 0)
+                           if (type == FILE_TYPE.DEFALUT)
                            {
                                string strDestFullPath = path + @"\" + Path.GetFileName(strPath);
                                fileInfo.destPath = (char*)utility.StringToPtr(strDestFullPath).ToPointer();
